@@ -1415,10 +1415,8 @@ namespace INMotion2011Project
 
         private void AddAllowZRotationJoint(CSMRevoluteJoint aJoint)
         {
-            // These markers reuse the RotaryDamper labels, so names can clash with a rotary damper
-            // on the same joint.
-            CSMMarker aAllowZRotationMarker1 = GetJointMarkerCommon(m_jointIdentifier1, 1, m_occurrenceClass1, "RotaryDamperI");
-            CSMMarker aAllowZRotationMarker2 = GetJointMarkerCommon(m_jointIdentifier2, 2, m_occurrenceClass2, "RotaryDamperJ");
+            CSMMarker aAllowZRotationMarker1 = GetJointMarkerCommon(m_jointIdentifier1, 1, m_occurrenceClass1, "AllowZRotationI");
+            CSMMarker aAllowZRotationMarker2 = GetJointMarkerCommon(m_jointIdentifier2, 2, m_occurrenceClass2, "AllowZRotationJ");
 
             CSMAllowZRotation aAllowZRotation = (CSMAllowZRotation)aJoint.AllowZRotation();
             aAllowZRotation.MarkerI = aAllowZRotationMarker1.FullName();
@@ -1428,8 +1426,8 @@ namespace INMotion2011Project
 
         private void AddAllowZRotationJoint(CSMCylindricalJoint aJoint)
         {
-            CSMMarker aAllowZRotationMarker1 = GetJointMarkerCommon(m_jointIdentifier1, 1, m_occurrenceClass1, "RotaryDamperI");
-            CSMMarker aAllowZRotationMarker2 = GetJointMarkerCommon(m_jointIdentifier2, 2, m_occurrenceClass2, "RotaryDamperJ");
+            CSMMarker aAllowZRotationMarker1 = GetJointMarkerCommon(m_jointIdentifier1, 1, m_occurrenceClass1, "AllowZRotationI");
+            CSMMarker aAllowZRotationMarker2 = GetJointMarkerCommon(m_jointIdentifier2, 2, m_occurrenceClass2, "AllowZRotationJ");
 
             CSMAllowZRotation aAllowZRotation = (CSMAllowZRotation)aJoint.AllowZRotation();
             aAllowZRotation.MarkerI = aAllowZRotationMarker1.FullName();

@@ -1,11 +1,13 @@
+using System;
 using Inventor;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace INMotion2011Project
 {
     /// <summary>
-    /// Toolbar command for deleting a plot. Its execute handler is empty, so clicking it currently
-    /// changes nothing.
+    /// Toolbar command that deletes the plot set-ups of the marker behind the selected browser
+    /// node.
     /// </summary>
     public class DeletePlotButton : InventorButton
     {
@@ -40,10 +42,31 @@ namespace INMotion2011Project
         } // public DeletePlotButton(...)
 
         /// <summary>
-        /// Left empty, so the command runs but has no effect.
+        /// Removes each plot set-up of the selected marker from its occurrence's list. Errors show
+        /// their message in a message box.
         /// </summary>
         protected override void ButtonDefinition_OnExecute(NameValueMap context)
         {
+            try
+            {
+                m_motionSessionClass = GetMotionSessionClass();
+
+                BrowserNodeDefinition browserNodeDefinition = m_motionSessionClass.GetSelectedNodeDefinition();
+                MarkerClass markerClass = m_motionSessionClass.GetMarkerClassFromBrowserNodeDefinition(browserNodeDefinition);
+                OccurrenceClass occurrenceClass = m_motionSessionClass.GetOccurrenceClassOfMarkerClass(markerClass);
+
+                foreach (GraphPlotDetailsClass graphPlotDetailsClass in occurrenceClass.GraphPlotDetailsClassList.ToArray())
+                {
+                    if (graphPlotDetailsClass.MarkerClass == markerClass)
+                    {
+                        occurrenceClass.DeleteGraphPlotDetailsClass(graphPlotDetailsClass);
+                    }
+                }
+            }
+            catch (Exception ef)
+            {
+                System.Windows.Forms.MessageBox.Show(ef.Message, "Exception", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         } // protected override void ButtonDefinition_OnExecute(NameValueMap context)
     } // class DeletePlotButton
 } // namespace INMotion2011Project

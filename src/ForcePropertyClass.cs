@@ -45,14 +45,14 @@ namespace INMotion2011Project
             switch(ValueUnitIndex)
             {
 
-                    // Is Pounds Force
+                    // Is Pounds Force, 1 lbf = 4.448222 N
                 case 1:
-                    SIValue *= 0.224808;
+                    SIValue *= 4.448222;
                     break;
 
                 // Is kN
                 case 2:
-                    SIValue *= 1e4;
+                    SIValue *= 1e3;
                     break;
 
                 // Is N, no conversion required

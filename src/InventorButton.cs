@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using Inventor;
 using System.Windows.Forms;
 using System.Globalization;
@@ -24,6 +25,44 @@ namespace INMotion2011Project
         static private System.Threading.Thread m_splashThread;
 
         protected abstract void ButtonDefinition_OnExecute(NameValueMap context);
+
+        #region Constructors
+        /// <summary>
+        /// Creates the button's definition with icons and hooks its OnExecute event to
+        /// ButtonDefinition_OnExecute.
+        /// </summary>
+        protected InventorButton(string _displayName, string _internalName, CommandTypesEnum _commandType, string _clientId, string _description, string _tooltip, Icon _standardIcon, Icon _largeIcon, ButtonDisplayEnum _buttonDisplayType)
+        {
+            CreateButtonDefinition(_displayName, _internalName, _commandType, _clientId, _description, _tooltip, _standardIcon, _largeIcon, _buttonDisplayType);
+        }
+
+        /// <summary>
+        /// The same with bitmap icons.
+        /// </summary>
+        protected InventorButton(string _displayName, string _internalName, CommandTypesEnum _commandType, string _clientId, string _description, string _tooltip, Bitmap _standardIcon, Bitmap _largeIcon, ButtonDisplayEnum _buttonDisplayType)
+        {
+            CreateButtonDefinition(_displayName, _internalName, _commandType, _clientId, _description, _tooltip, _standardIcon, _largeIcon, _buttonDisplayType);
+        }
+
+        /// <summary>
+        /// The same without icons.
+        /// </summary>
+        protected InventorButton(string _displayName, string _internalName, CommandTypesEnum _commandType, string _clientId, string _description, string _tooltip, ButtonDisplayEnum _buttonDisplayType)
+        {
+            CreateButtonDefinition(_displayName, _internalName, _commandType, _clientId, _description, _tooltip, null, null, _buttonDisplayType);
+        }
+
+        /// <summary>
+        /// Adds the definition to the application's command manager, icons handed on as given.
+        /// </summary>
+        private void CreateButtonDefinition(string _displayName, string _internalName, CommandTypesEnum _commandType, string _clientId, string _description, string _tooltip, object _standardIcon, object _largeIcon, ButtonDisplayEnum _buttonDisplayType)
+        {
+            m_buttonDefinition = m_inventorApplication.CommandManager.ControlDefinitions.AddButtonDefinition(_displayName, _internalName, _commandType, _clientId, _description, _tooltip, _standardIcon, _largeIcon, _buttonDisplayType);
+            ButtonDefinition_OnExecuteEventDelegate = new ButtonDefinitionSink_OnExecuteEventHandler(ButtonDefinition_OnExecute);
+            m_buttonDefinition.OnExecute += ButtonDefinition_OnExecuteEventDelegate;
+        }
+        #endregion
+
         public static Inventor.Application InventorApplication
         {
             get { return m_inventorApplication; }

@@ -31,10 +31,8 @@ namespace INMotion2011Project
             double freeLengthInM = FreeLength * 0.001;
 			string valueCoeff = InventorButton.GetValidString(GetValueInSI());
 
-			// The already converted freeLengthInM is multiplied by 0.001 again, so 25 reaches the
-			// equation as 0.000025. The force is the stiffness times the separation along axis 3
-			// minus that term.
-			string forceTorqueGeneralEquation = valueCoeff + "*(rIJKi(self, I, 3) - " + InventorButton.GetValidString(freeLengthInM * 0.001) + ")";
+			// The force is the stiffness times the separation along axis 3 minus the free length.
+			string forceTorqueGeneralEquation = valueCoeff + "*(rIJKi(self, I, 3) - " + InventorButton.GetValidString(freeLengthInM) + ")";
 
 			return forceTorqueGeneralEquation;
 		}

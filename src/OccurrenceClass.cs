@@ -334,7 +334,7 @@ namespace INMotion2011Project
         //---------------------------------------------------------------------
         public void AddGraphPlotDetailsClass(GraphPlotDetailsClass _graphPlotDetailsClass)
         {
-
+            m_graphPlotDetailsClassList.Add(_graphPlotDetailsClass);
         }
 
         //---------------------------------------------------------------------

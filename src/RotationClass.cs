@@ -42,16 +42,5 @@ namespace INMotion2011Project
             return amp;
         }
 
-        public double GetOffsetRadians()
-        {
-            double offset = m_offsetValue;
-            if (m_offsetUnitIndex == 0)   //the unit is degrees
-            {
-                offset = offset * (Math.PI / 180);        //convert to radians
-            }
-
-            return offset;
-        }
-
     }
 }

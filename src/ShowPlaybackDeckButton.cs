@@ -86,6 +86,18 @@ namespace INMotion2011Project
                 {
                     m_cmdDlg = new PlaybackDeckCmdDlg();
                     ShowCommandDialog(m_cmdDlg);
+
+                    // The timer steps the frames onto the assembly at the frame interval, from the
+                    // first frame.
+                    m_OTG = m_inventorApplication.TransientGeometry;
+                    m_currentFrameNo = 0;
+                    if (tmrTimersTimer != null)
+                    {
+                        tmrTimersTimer.Dispose();
+                    }
+                    tmrTimersTimer = new System.Timers.Timer(m_motionSessionClass.SimulationSettingsClass.FrameInterval * 1000);
+                    tmrTimersTimer.Elapsed += tmrTimersTimer_Elapsed;
+                    tmrTimersTimer.Start();
                 }
                 else
                 {
