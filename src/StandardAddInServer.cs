@@ -16,7 +16,6 @@ namespace INMotion2011Project
     public class StandardAddInServer : ApplicationAddInServer
     {
         #region "Class Level Fields"
-        private Inventor.Application m_inventorApplication;
         /// <summary>
         /// The add-in's commands, kept alive as long as the add-in is active.
         /// </summary>
@@ -33,10 +32,9 @@ namespace INMotion2011Project
         #region ApplicationAddInServer Members
         public void Activate(ApplicationAddInSite _addInSiteObject, bool _firstTime)
         {
-            m_inventorApplication = _addInSiteObject.Application;
-            InventorButton.InventorApplication = m_inventorApplication;
+            InventorButton.InventorApplication = _addInSiteObject.Application;
             InventorButton.ClientId = "{" + typeof(StandardAddInServer).GUID.ToString().ToUpperInvariant() + "}";
-            InventorButton.WindowsWrapperForForm = new WindowsWrapperForForm((IntPtr)m_inventorApplication.MainFrameHWND);
+            InventorButton.WindowsWrapperForForm = new WindowsWrapperForForm((IntPtr)_addInSiteObject.Application.MainFrameHWND);
 
             if (dreamKey.runDreamKey())
             {
@@ -94,13 +92,14 @@ namespace INMotion2011Project
                     new DeletePlotButton("Delete Plot", "INMotion:DeletePlotButton", editCommand, clientId, "Deletes the selected marker's plots", "Delete Plot", standardIcon, largeIcon, display)
                 };
 
-                RibbonPanel ribbonPanel = m_inventorApplication.UserInterfaceManager.Ribbons["Assembly"].RibbonTabs["id_AddInsTab"].RibbonPanels.Add("IN-Motion", "INMotion:RibbonPanel", clientId);
+                Inventor.Application inventorApplication = InventorButton.InventorApplication;
+                RibbonPanel ribbonPanel = inventorApplication.UserInterfaceManager.Ribbons["Assembly"].RibbonTabs["id_AddInsTab"].RibbonPanels.Add("IN-Motion", "INMotion:RibbonPanel", clientId);
                 foreach (InventorButton button in m_buttonList)
                 {
                     ribbonPanel.CommandControls.AddButton(button.ButtonDefinition, true);
                 }
 
-                AssemblyDocument assemblyDocument = m_inventorApplication.ActiveDocument as AssemblyDocument;
+                AssemblyDocument assemblyDocument = inventorApplication.ActiveDocument as AssemblyDocument;
                 if (assemblyDocument != null)
                 {
                     InventorButton.MotionSessionClassList.Add(new MotionSessionClass(assemblyDocument));

@@ -5,56 +5,34 @@ using System.Collections.Generic;
 
 namespace Inventor
 {
-    /// <summary>
-    /// A document's selected objects, 1-based.
-    /// </summary>
+    /// <summary>A document's selected objects, 1-based.</summary>
     public class SelectSet
     {
         private readonly List<object> m_items = new List<object>();
 
-        internal SelectSet()
-        {
-        }
-
-        public int Count { get { return m_items.Count; } }
-        public object this[int _index] { get { return m_items[_index - 1]; } }
-
-        public void Select(object _entity)
-        {
-            m_items.Add(_entity);
-        }
-
-        public void Clear()
-        {
-            m_items.Clear();
-        }
+        public int Count => m_items.Count;
+        public object this[int _index] => m_items[_index - 1];
+        public void Select(object _entity) => m_items.Add(_entity);
+        public void Clear() => m_items.Clear();
     }
 
     #region Browser
 
-    /// <summary>
-    /// What a browser node shows; it is also what a selection of that node holds.
-    /// </summary>
+    /// <summary>What a browser node shows; also what a selection of that node holds.</summary>
     public class BrowserNodeDefinition
     {
-        private readonly int m_id;
-        private string m_label;
-        private string m_toolTipText;
-
         internal BrowserNodeDefinition(string _label, int _id)
         {
-            m_label = _label;
-            m_id = _id;
+            Label = _label;
+            Id = _id;
         }
 
-        public int Id { get { return m_id; } }
-        public string Label { get { return m_label; } set { m_label = value; } }
-        public string ToolTipText { get { return m_toolTipText; } set { m_toolTipText = value; } }
+        public int Id { get; }
+        public string Label { get; set; }
+        public string ToolTipText { get; set; }
     }
 
-    /// <summary>
-    /// A document's browser panes, 1-based.
-    /// </summary>
+    /// <summary>A document's browser panes, 1-based.</summary>
     public class BrowserPanes : IEnumerable<BrowserPane>
     {
         private readonly SelectSet m_selectSet;
@@ -65,13 +43,11 @@ namespace Inventor
             m_selectSet = _selectSet;
         }
 
-        public int Count { get { return m_items.Count; } }
-        public BrowserPane this[int _index] { get { return m_items[_index - 1]; } }
-
-        public BrowserNodeDefinition CreateBrowserNodeDefinition(string _label, int _id)
-        {
-            return new BrowserNodeDefinition(_label, _id);
-        }
+        public int Count => m_items.Count;
+        public BrowserPane this[int _index] => m_items[_index - 1];
+        public IEnumerator<BrowserPane> GetEnumerator() => m_items.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => m_items.GetEnumerator();
+        public BrowserNodeDefinition CreateBrowserNodeDefinition(string _label, int _id) => new BrowserNodeDefinition(_label, _id);
 
         public BrowserPane AddTreeBrowserPane(string _name, string _clientId, BrowserNodeDefinition _topNodeDefinition)
         {
@@ -79,60 +55,39 @@ namespace Inventor
             m_items.Add(pane);
             return pane;
         }
-
-        public IEnumerator<BrowserPane> GetEnumerator()
-        {
-            return m_items.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return m_items.GetEnumerator();
-        }
     }
 
-    /// <summary>
-    /// A tree pane of the browser.
-    /// </summary>
+    /// <summary>A tree pane of the browser.</summary>
     public class BrowserPane
     {
-        private readonly string m_name;
-        private readonly BrowserNode m_topNode;
-
         internal BrowserPane(string _name, BrowserNode _topNode)
         {
-            m_name = _name;
-            m_topNode = _topNode;
+            Name = _name;
+            TopNode = _topNode;
         }
 
-        public string Name { get { return m_name; } }
-        public BrowserNode TopNode { get { return m_topNode; } }
+        public string Name { get; }
+        public BrowserNode TopNode { get; }
     }
 
-    /// <summary>
-    /// A node of a browser tree.
-    /// </summary>
+    /// <summary>A node of a browser tree.</summary>
     public class BrowserNode
     {
-        private readonly BrowserNodeDefinition m_definition;
-        private readonly BrowserNode m_parent;
         private readonly SelectSet m_selectSet;
         private readonly List<BrowserNode> m_children = new List<BrowserNode>();
 
         internal BrowserNode(BrowserNodeDefinition _definition, BrowserNode _parent, SelectSet _selectSet)
         {
-            m_definition = _definition;
-            m_parent = _parent;
+            BrowserNodeDefinition = _definition;
+            Parent = _parent;
             m_selectSet = _selectSet;
         }
 
-        public BrowserNodeDefinition BrowserNodeDefinition { get { return m_definition; } }
-        public BrowserNode Parent { get { return m_parent; } }
+        public BrowserNodeDefinition BrowserNodeDefinition { get; }
+        public BrowserNode Parent { get; }
 
-        /// <summary>
-        /// The children in order (a fresh list).
-        /// </summary>
-        public List<BrowserNode> BrowserNodes { get { return new List<BrowserNode>(m_children); } }
+        /// <summary>The children in order (a fresh list).</summary>
+        public List<BrowserNode> BrowserNodes => new List<BrowserNode>(m_children);
 
         public BrowserNode AddChild(BrowserNodeDefinition _definition)
         {
@@ -143,19 +98,17 @@ namespace Inventor
 
         public void Delete()
         {
-            if (m_parent != null)
+            if (Parent != null)
             {
-                m_parent.m_children.Remove(this);
+                Parent.m_children.Remove(this);
             }
         }
 
-        /// <summary>
-        /// Clears the document's selection, which then holds this node's definition.
-        /// </summary>
+        /// <summary>Clears the document's selection, which then holds this node's definition.</summary>
         public void DoSelect()
         {
             m_selectSet.Clear();
-            m_selectSet.Select(m_definition);
+            m_selectSet.Select(BrowserNodeDefinition);
         }
     }
 

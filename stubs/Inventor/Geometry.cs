@@ -1,147 +1,96 @@
 // Stand-in for the CAD host's API (namespace Inventor): a plain in-memory model, not the host.
-// Transient geometry: points, vectors, 4x4 matrices, surfaces, curves and their evaluators.
-// Units are those of the host: centimetres and radians.
+// Transient geometry: points, vectors, 4x4 matrices, surfaces, curves and their evaluators
+// (host units: centimetres and radians).
 using System;
 
 namespace Inventor
 {
     #region Points and vectors
 
-    /// <summary>
-    /// A point in model space.
-    /// </summary>
+    /// <summary>A point in model space.</summary>
     public class Point
     {
-        private double m_x;
-        private double m_y;
-        private double m_z;
-
         public Point(double _x, double _y, double _z)
         {
-            m_x = _x;
-            m_y = _y;
-            m_z = _z;
+            X = _x;
+            Y = _y;
+            Z = _z;
         }
 
-        public double X { get { return m_x; } set { m_x = value; } }
-        public double Y { get { return m_y; } set { m_y = value; } }
-        public double Z { get { return m_z; } set { m_z = value; } }
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
     }
 
-    /// <summary>
-    /// A free vector; its methods change it in place or return a new vector.
-    /// </summary>
+    /// <summary>A free vector; its methods change it in place or return a new vector.</summary>
     public class Vector
     {
-        private double m_x;
-        private double m_y;
-        private double m_z;
-
         public Vector(double _x, double _y, double _z)
         {
-            m_x = _x;
-            m_y = _y;
-            m_z = _z;
+            X = _x;
+            Y = _y;
+            Z = _z;
         }
 
-        public double X { get { return m_x; } set { m_x = value; } }
-        public double Y { get { return m_y; } set { m_y = value; } }
-        public double Z { get { return m_z; } set { m_z = value; } }
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Z { get; set; }
 
         public void ScaleBy(double _scale)
         {
-            m_x *= _scale;
-            m_y *= _scale;
-            m_z *= _scale;
+            X *= _scale;
+            Y *= _scale;
+            Z *= _scale;
         }
 
         public void Normalize()
         {
-            ScaleBy(1.0 / Math.Sqrt(m_x * m_x + m_y * m_y + m_z * m_z));
+            ScaleBy(1.0 / Math.Sqrt(X * X + Y * Y + Z * Z));
         }
 
-        /// <summary>
-        /// Returns a new vector, this x other.
-        /// </summary>
-        public Vector CrossProduct(Vector _other)
-        {
-            return new Vector(m_y * _other.Z - m_z * _other.Y, m_z * _other.X - m_x * _other.Z, m_x * _other.Y - m_y * _other.X);
-        }
+        /// <summary>A new vector, this x _other.</summary>
+        public Vector CrossProduct(Vector _other) => new Vector(Y * _other.Z - Z * _other.Y, Z * _other.X - X * _other.Z, X * _other.Y - Y * _other.X);
 
-        /// <summary>
-        /// The angle between the two vectors, from 0 to pi.
-        /// </summary>
+        /// <summary>The angle between the vectors, 0 to pi.</summary>
         public double AngleTo(Vector _other)
         {
-            double dot = m_x * _other.X + m_y * _other.Y + m_z * _other.Z;
-            double lengths = Math.Sqrt((m_x * m_x + m_y * m_y + m_z * m_z) * (_other.X * _other.X + _other.Y * _other.Y + _other.Z * _other.Z));
+            double dot = X * _other.X + Y * _other.Y + Z * _other.Z;
+            double lengths = Math.Sqrt((X * X + Y * Y + Z * Z) * (_other.X * _other.X + _other.Y * _other.Y + _other.Z * _other.Z));
             return Math.Acos(Math.Max(-1.0, Math.Min(1.0, dot / lengths)));
         }
     }
 
-    /// <summary>
-    /// A vector of unit length, normalised when built.
-    /// </summary>
+    /// <summary>A vector of unit length, normalised when built.</summary>
     public class UnitVector
     {
-        private readonly double m_x;
-        private readonly double m_y;
-        private readonly double m_z;
-
         public UnitVector(double _x, double _y, double _z)
         {
             double length = Math.Sqrt(_x * _x + _y * _y + _z * _z);
-            m_x = _x / length;
-            m_y = _y / length;
-            m_z = _z / length;
+            X = _x / length;
+            Y = _y / length;
+            Z = _z / length;
         }
 
-        public double X { get { return m_x; } }
-        public double Y { get { return m_y; } }
-        public double Z { get { return m_z; } }
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
 
-        public Vector AsVector()
-        {
-            return new Vector(m_x, m_y, m_z);
-        }
+        public Vector AsVector() => new Vector(X, Y, Z);
     }
 
     #endregion
 
     #region Matrix
 
-    /// <summary>
-    /// A 4x4 transformation matrix; cells are 1-based (row, column) and the translation is the
-    /// 4th column.
-    /// </summary>
+    /// <summary>A 4x4 matrix; cells are 1-based (row, column), the translation is column 4.</summary>
     public class Matrix
     {
-        private double[,] m_cells = new double[4, 4];
+        private double[,] m_cells = { { 1, 0, 0, 0 }, { 0, 1, 0, 0 }, { 0, 0, 1, 0 }, { 0, 0, 0, 1 } };
 
-        /// <summary>
-        /// The identity matrix.
-        /// </summary>
-        public Matrix()
-        {
-            for (int i = 0; i < 4; i++)
-            {
-                m_cells[i, i] = 1.0;
-            }
-        }
+        public double get_Cell(int _row, int _column) => m_cells[_row - 1, _column - 1];
+        public void set_Cell(int _row, int _column, double _value) => m_cells[_row - 1, _column - 1] = _value;
 
-        public double get_Cell(int _row, int _column)
-        {
-            return m_cells[_row - 1, _column - 1];
-        }
-
-        public void set_Cell(int _row, int _column, double _value)
-        {
-            m_cells[_row - 1, _column - 1] = _value;
-        }
-
-        /// <summary>
-        /// Writes the 16 cells row by row (translation at 3, 7 and 11).
-        /// </summary>
+        /// <summary>The 16 cells row by row (translation at 3, 7 and 11).</summary>
         public void GetMatrixData(ref double[] _data)
         {
             if (_data == null || _data.Length < 16)
@@ -154,9 +103,7 @@ namespace Inventor
             }
         }
 
-        /// <summary>
-        /// Reads the 16 cells row by row (translation at 3, 7 and 11).
-        /// </summary>
+        /// <summary>Reads 16 cells row by row (translation at 3, 7 and 11).</summary>
         public void PutMatrixData(ref double[] _data)
         {
             for (int i = 0; i < 16; i++)
@@ -165,108 +112,83 @@ namespace Inventor
             }
         }
 
-        public Vector Translation
-        {
-            get { return new Vector(m_cells[0, 3], m_cells[1, 3], m_cells[2, 3]); }
-        }
+        public Vector Translation => new Vector(m_cells[0, 3], m_cells[1, 3], m_cells[2, 3]);
 
-        /// <summary>
-        /// Sets the 4th column; with _resetRotation the rotation becomes the identity, else it is kept.
-        /// </summary>
+        /// <summary>Sets column 4; _resetRotation makes the rotation the identity, else it is kept.</summary>
         public void SetTranslation(Vector _translation, bool _resetRotation)
         {
             if (_resetRotation)
             {
-                for (int i = 0; i < 3; i++)
-                {
-                    for (int j = 0; j < 3; j++)
-                    {
-                        m_cells[i, j] = (i == j) ? 1.0 : 0.0;
-                    }
-                }
+                m_cells = new Matrix().m_cells;
             }
             m_cells[0, 3] = _translation.X;
             m_cells[1, 3] = _translation.Y;
             m_cells[2, 3] = _translation.Z;
         }
 
-        /// <summary>
-        /// Inverts in place (Gauss-Jordan with partial pivoting); throws when singular.
-        /// </summary>
+        /// <summary>Inverts in place (Gauss-Jordan, partial pivoting); throws when singular.</summary>
         public void Invert()
         {
             double[,] a = (double[,])m_cells.Clone();
-            double[,] result = new Matrix().m_cells;
+            double[,] inverse = new Matrix().m_cells;
             for (int col = 0; col < 4; col++)
             {
                 int pivot = col;
                 for (int row = col + 1; row < 4; row++)
                 {
-                    if (Math.Abs(a[row, col]) > Math.Abs(a[pivot, col]))
-                    {
-                        pivot = row;
-                    }
+                    pivot = Math.Abs(a[row, col]) > Math.Abs(a[pivot, col]) ? row : pivot;
                 }
                 if (Math.Abs(a[pivot, col]) < 1e-12)
                 {
                     throw new InvalidOperationException("The matrix is singular.");
                 }
+                double scale = a[pivot, col];
                 for (int j = 0; j < 4; j++)
                 {
-                    double t = a[col, j]; a[col, j] = a[pivot, j]; a[pivot, j] = t;
-                    t = result[col, j]; result[col, j] = result[pivot, j]; result[pivot, j] = t;
-                }
-                double scale = 1.0 / a[col, col];
-                for (int j = 0; j < 4; j++)
-                {
-                    a[col, j] *= scale;
-                    result[col, j] *= scale;
+                    double t = a[col, j];
+                    a[col, j] = a[pivot, j];
+                    a[pivot, j] = t;
+                    a[col, j] /= scale;
+                    t = inverse[col, j];
+                    inverse[col, j] = inverse[pivot, j];
+                    inverse[pivot, j] = t;
+                    inverse[col, j] /= scale;
                 }
                 for (int row = 0; row < 4; row++)
                 {
-                    double factor = a[row, col];
-                    if (row != col && factor != 0.0)
+                    double factor = (row == col) ? 0.0 : a[row, col];
+                    for (int j = 0; j < 4; j++)
                     {
-                        for (int j = 0; j < 4; j++)
-                        {
-                            a[row, j] -= factor * a[col, j];
-                            result[row, j] -= factor * result[col, j];
-                        }
+                        a[row, j] -= factor * a[col, j];
+                        inverse[row, j] -= factor * inverse[col, j];
                     }
                 }
             }
-            m_cells = result;
+            m_cells = inverse;
         }
 
-        /// <summary>
-        /// this = _matrix * this (apply this, then _matrix).
-        /// </summary>
+        /// <summary>this = _matrix * this (apply this, then _matrix).</summary>
         public void TransformBy(Matrix _matrix)
         {
             m_cells = Multiply(_matrix.m_cells, m_cells);
         }
 
-        /// <summary>
-        /// this = this * _matrix.
-        /// </summary>
+        /// <summary>this = this * _matrix.</summary>
         public void PostMultiplyBy(Matrix _matrix)
         {
             m_cells = Multiply(m_cells, _matrix.m_cells);
         }
 
-        /// <summary>
-        /// Writes the axes as columns 1 to 3 and the origin as column 4; row 4 becomes 0 0 0 1.
-        /// </summary>
+        /// <summary>The axes become columns 1 to 3, the origin column 4, row 4 is 0 0 0 1.</summary>
         public void SetCoordinateSystem(Point _origin, Vector _xAxis, Vector _yAxis, Vector _zAxis)
         {
-            double[,] columns =
+            m_cells = new double[,]
             {
                 { _xAxis.X, _yAxis.X, _zAxis.X, _origin.X },
                 { _xAxis.Y, _yAxis.Y, _zAxis.Y, _origin.Y },
                 { _xAxis.Z, _yAxis.Z, _zAxis.Z, _origin.Z },
-                { 0.0, 0.0, 0.0, 1.0 }
+                { 0, 0, 0, 1 }
             };
-            m_cells = columns;
         }
 
         public void GetCoordinateSystem(out Point _origin, out Vector _xAxis, out Vector _yAxis, out Vector _zAxis)
@@ -287,53 +209,31 @@ namespace Inventor
         private static double[,] Multiply(double[,] _left, double[,] _right)
         {
             double[,] product = new double[4, 4];
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 16; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int k = 0; k < 4; k++)
                 {
-                    for (int k = 0; k < 4; k++)
-                    {
-                        product[i, j] += _left[i, k] * _right[k, j];
-                    }
+                    product[i / 4, i % 4] += _left[i / 4, k] * _right[k, i % 4];
                 }
             }
             return product;
         }
     }
 
-    /// <summary>
-    /// The factory of transient geometry.
-    /// </summary>
+    /// <summary>The factory of transient geometry.</summary>
     public class TransientGeometry
     {
-        public Matrix CreateMatrix()
-        {
-            return new Matrix();
-        }
-
-        public Vector CreateVector(double _x = 0, double _y = 0, double _z = 0)
-        {
-            return new Vector(_x, _y, _z);
-        }
-
-        public Point CreatePoint(double _x = 0, double _y = 0, double _z = 0)
-        {
-            return new Point(_x, _y, _z);
-        }
-
-        public UnitVector CreateUnitVector(double _x, double _y, double _z)
-        {
-            return new UnitVector(_x, _y, _z);
-        }
+        public Matrix CreateMatrix() => new Matrix();
+        public Vector CreateVector(double _x = 0, double _y = 0, double _z = 0) => new Vector(_x, _y, _z);
+        public Point CreatePoint(double _x = 0, double _y = 0, double _z = 0) => new Point(_x, _y, _z);
+        public UnitVector CreateUnitVector(double _x, double _y, double _z) => new UnitVector(_x, _y, _z);
     }
 
     #endregion
 
     #region Evaluators
 
-    /// <summary>
-    /// Evaluates a surface: 2 parameters in, 3 coordinates out, per point.
-    /// </summary>
+    /// <summary>Evaluates a surface: 2 parameters in, 3 coordinates out, per point.</summary>
     public class SurfaceEvaluator
     {
         private readonly Func<double, double, Point> m_evaluate;
@@ -345,21 +245,15 @@ namespace Inventor
 
         public void GetPointAtParam(ref double[] Params, ref double[] Points)
         {
-            int count = Params.Length / 2;
-            if (Points == null || Points.Length < 3 * count)
-            {
-                Points = new double[3 * count];
-            }
-            for (int i = 0; i < count; i++)
+            Points = Shapes.Room(Points, Params.Length / 2);
+            for (int i = 0; i < Params.Length / 2; i++)
             {
                 Shapes.Write(m_evaluate(Params[2 * i], Params[2 * i + 1]), Points, i);
             }
         }
     }
 
-    /// <summary>
-    /// Evaluates a curve: 1 parameter in, 3 coordinates out, per point.
-    /// </summary>
+    /// <summary>Evaluates a curve: 1 parameter in, 3 coordinates out, per point.</summary>
     public class CurveEvaluator
     {
         private readonly Func<double, Point> m_evaluate;
@@ -371,41 +265,28 @@ namespace Inventor
 
         public void GetPointAtParam(ref double[] Params, ref double[] Points)
         {
-            int count = Params.Length;
-            if (Points == null || Points.Length < 3 * count)
-            {
-                Points = new double[3 * count];
-            }
-            for (int i = 0; i < count; i++)
+            Points = Shapes.Room(Points, Params.Length);
+            for (int i = 0; i < Params.Length; i++)
             {
                 Shapes.Write(m_evaluate(Params[i]), Points, i);
             }
         }
     }
 
-    /// <summary>
-    /// Shared arithmetic of the surfaces and curves.
-    /// </summary>
+    /// <summary>Arithmetic shared by the surfaces, curves and evaluators.</summary>
     internal static class Shapes
     {
-        /// <summary>
-        /// The fixed unit direction square to _normal: unit(_normal x the world axis least aligned
-        /// with it), ties going to X, then Y.
-        /// </summary>
+        /// <summary>unit(_normal x the world axis least aligned with it; ties go to X, then Y).</summary>
         internal static Vector Radial(UnitVector _normal)
         {
-            double ax = Math.Abs(_normal.X);
-            double ay = Math.Abs(_normal.Y);
-            double az = Math.Abs(_normal.Z);
+            double ax = Math.Abs(_normal.X), ay = Math.Abs(_normal.Y), az = Math.Abs(_normal.Z);
             Vector axis = (ax <= ay && ax <= az) ? new Vector(1, 0, 0) : (ay <= az ? new Vector(0, 1, 0) : new Vector(0, 0, 1));
             Vector radial = _normal.AsVector().CrossProduct(axis);
             radial.Normalize();
             return radial;
         }
 
-        /// <summary>
-        /// _origin + _a * _u + _b * _v + _c * _w.
-        /// </summary>
+        /// <summary>_origin + _a * _u + _b * _v + _c * _w.</summary>
         internal static Point Offset(Point _origin, double _a, Vector _u, double _b, Vector _v, double _c, Vector _w)
         {
             return new Point(_origin.X + _a * _u.X + _b * _v.X + _c * _w.X,
@@ -413,15 +294,15 @@ namespace Inventor
                 _origin.Z + _a * _u.Z + _b * _v.Z + _c * _w.Z);
         }
 
-        /// <summary>
-        /// A point around _normal at _angle from Radial(_normal), at _radius, then _height along _normal.
-        /// </summary>
+        /// <summary>_center + _radius * (cos _angle * R + sin _angle * (N x R)) + _height * N, R = Radial(N).</summary>
         internal static Point Around(Point _center, UnitVector _normal, double _radius, double _angle, double _height)
         {
             Vector radial = Radial(_normal);
             Vector axis = _normal.AsVector();
             return Offset(_center, _radius * Math.Cos(_angle), radial, _radius * Math.Sin(_angle), axis.CrossProduct(radial), _height, axis);
         }
+
+        internal static double[] Room(double[] _points, int _count) => (_points == null || _points.Length < 3 * _count) ? new double[3 * _count] : _points;
 
         internal static void Write(Point _point, double[] _points, int _index)
         {
@@ -435,114 +316,85 @@ namespace Inventor
 
     #region Surfaces
 
-    /// <summary>
-    /// A plane: (u, v) = RootPoint + u * U + v * V, with U = Radial(Normal) and V = Normal x U.
-    /// </summary>
+    /// <summary>A plane: (u, v) = RootPoint + u * U + v * V, U = Radial(Normal), V = Normal x U.</summary>
     public class Plane
     {
-        private readonly Point m_rootPoint;
-        private readonly UnitVector m_normal;
-
         public Plane(Point _rootPoint, UnitVector _normal)
         {
-            m_rootPoint = _rootPoint;
-            m_normal = _normal;
+            RootPoint = _rootPoint;
+            Normal = _normal;
         }
 
-        public Point RootPoint { get { return m_rootPoint; } }
-        public UnitVector Normal { get { return m_normal; } }
+        public Point RootPoint { get; }
+        public UnitVector Normal { get; }
 
         public SurfaceEvaluator Evaluator
         {
             get
             {
-                Vector u = Shapes.Radial(m_normal);
-                Vector v = m_normal.AsVector().CrossProduct(u);
-                return new SurfaceEvaluator((_u, _v) => Shapes.Offset(m_rootPoint, _u, u, _v, v, 0.0, u));
+                Vector u = Shapes.Radial(Normal);
+                Vector v = Normal.AsVector().CrossProduct(u);
+                return new SurfaceEvaluator((_u, _v) => Shapes.Offset(RootPoint, _u, u, _v, v, 0.0, v));
             }
         }
     }
 
-    /// <summary>
-    /// A cylinder: u the angle around the axis from a fixed radial direction, v along the axis.
-    /// </summary>
+    /// <summary>A cylinder: u the angle about the axis from a fixed radial direction, v along the axis.</summary>
     public class Cylinder
     {
-        private readonly Point m_basePoint;
-        private readonly UnitVector m_axisVector;
-        private readonly double m_radius;
-
         public Cylinder(Point _basePoint, UnitVector _axisVector, double _radius)
         {
-            m_basePoint = _basePoint;
-            m_axisVector = _axisVector;
-            m_radius = _radius;
+            BasePoint = _basePoint;
+            AxisVector = _axisVector;
+            Radius = _radius;
         }
 
-        public Point BasePoint { get { return m_basePoint; } }
-        public UnitVector AxisVector { get { return m_axisVector; } }
-        public double Radius { get { return m_radius; } }
+        public Point BasePoint { get; }
+        public UnitVector AxisVector { get; }
+        public double Radius { get; }
 
-        public SurfaceEvaluator Evaluator
-        {
-            get { return new SurfaceEvaluator((_u, _v) => Shapes.Around(m_basePoint, m_axisVector, m_radius, _u, _v)); }
-        }
+        public SurfaceEvaluator Evaluator => new SurfaceEvaluator((_u, _v) => Shapes.Around(BasePoint, AxisVector, Radius, _u, _v));
     }
 
-    /// <summary>
-    /// A cone: as the cylinder, with the radius growing by tan(HalfAngle) per unit of v.
-    /// </summary>
+    /// <summary>A cone: as the cylinder, the radius growing by tan(HalfAngle) per unit of v.</summary>
     public class Cone
     {
-        private readonly Point m_basePoint;
-        private readonly UnitVector m_axisVector;
-        private readonly double m_radius;
-        private readonly double m_halfAngle;
-
         public Cone(Point _basePoint, UnitVector _axisVector, double _radius, double _halfAngle)
         {
-            m_basePoint = _basePoint;
-            m_axisVector = _axisVector;
-            m_radius = _radius;
-            m_halfAngle = _halfAngle;
+            BasePoint = _basePoint;
+            AxisVector = _axisVector;
+            Radius = _radius;
+            HalfAngle = _halfAngle;
         }
 
-        public Point BasePoint { get { return m_basePoint; } }
-        public UnitVector AxisVector { get { return m_axisVector; } }
-        public double Radius { get { return m_radius; } }
-        public double HalfAngle { get { return m_halfAngle; } }
+        public Point BasePoint { get; }
+        public UnitVector AxisVector { get; }
+        public double Radius { get; }
+        public double HalfAngle { get; }
 
-        public SurfaceEvaluator Evaluator
-        {
-            get { return new SurfaceEvaluator((_u, _v) => Shapes.Around(m_basePoint, m_axisVector, m_radius + _v * Math.Tan(m_halfAngle), _u, _v)); }
-        }
+        public SurfaceEvaluator Evaluator => new SurfaceEvaluator((_u, _v) => Shapes.Around(BasePoint, AxisVector, Radius + _v * Math.Tan(HalfAngle), _u, _v));
     }
 
-    /// <summary>
-    /// A sphere: u the longitude, v the latitude, about the world axes.
-    /// </summary>
+    /// <summary>A sphere: u the longitude, v the latitude, about the world axes.</summary>
     public class Sphere
     {
-        private readonly Point m_centerPoint;
-        private readonly double m_radius;
-
         public Sphere(Point _centerPoint, double _radius)
         {
-            m_centerPoint = _centerPoint;
-            m_radius = _radius;
+            CenterPoint = _centerPoint;
+            Radius = _radius;
         }
 
-        public Point CenterPoint { get { return m_centerPoint; } }
-        public double Radius { get { return m_radius; } }
+        public Point CenterPoint { get; }
+        public double Radius { get; }
 
         public SurfaceEvaluator Evaluator
         {
             get
             {
-                return new SurfaceEvaluator((_u, _v) => Shapes.Offset(m_centerPoint,
-                    m_radius * Math.Cos(_v) * Math.Cos(_u), new Vector(1, 0, 0),
-                    m_radius * Math.Cos(_v) * Math.Sin(_u), new Vector(0, 1, 0),
-                    m_radius * Math.Sin(_v), new Vector(0, 0, 1)));
+                return new SurfaceEvaluator((_u, _v) => Shapes.Offset(CenterPoint,
+                    Radius * Math.Cos(_v) * Math.Cos(_u), new Vector(1, 0, 0),
+                    Radius * Math.Cos(_v) * Math.Sin(_u), new Vector(0, 1, 0),
+                    Radius * Math.Sin(_v), new Vector(0, 0, 1)));
             }
         }
     }
@@ -551,98 +403,68 @@ namespace Inventor
 
     #region Curves
 
-    /// <summary>
-    /// A full circle: t the angle from the fixed radial direction of Normal.
-    /// </summary>
+    /// <summary>A circle: t the angle from the fixed radial direction of Normal.</summary>
     public class Circle
     {
-        private readonly Point m_center;
-        private readonly UnitVector m_normal;
-        private readonly double m_radius;
-
         public Circle(Point _center, UnitVector _normal, double _radius)
         {
-            m_center = _center;
-            m_normal = _normal;
-            m_radius = _radius;
+            Center = _center;
+            Normal = _normal;
+            Radius = _radius;
         }
 
-        public Point Center { get { return m_center; } }
-        public UnitVector Normal { get { return m_normal; } }
-        public double Radius { get { return m_radius; } }
+        public Point Center { get; }
+        public UnitVector Normal { get; }
+        public double Radius { get; }
 
-        public CurveEvaluator Evaluator
-        {
-            get { return new CurveEvaluator(_t => Shapes.Around(m_center, m_normal, m_radius, _t, 0.0)); }
-        }
+        public CurveEvaluator Evaluator => new CurveEvaluator(_t => Shapes.Around(Center, Normal, Radius, _t, 0.0));
     }
 
-    /// <summary>
-    /// A circular arc: t as for the circle, measured from the fixed radial direction.
-    /// </summary>
+    /// <summary>A circular arc: t as for the circle, measured from the fixed radial direction.</summary>
     public class Arc3d
     {
-        private readonly Point m_center;
-        private readonly UnitVector m_normal;
-        private readonly double m_radius;
-        private readonly double m_startAngle;
-        private readonly double m_sweepAngle;
-
         public Arc3d(Point _center, UnitVector _normal, double _radius, double _startAngle, double _sweepAngle)
         {
-            m_center = _center;
-            m_normal = _normal;
-            m_radius = _radius;
-            m_startAngle = _startAngle;
-            m_sweepAngle = _sweepAngle;
+            Center = _center;
+            Normal = _normal;
+            Radius = _radius;
+            StartAngle = _startAngle;
+            SweepAngle = _sweepAngle;
         }
 
-        public Point Center { get { return m_center; } }
-        public UnitVector Normal { get { return m_normal; } }
-        public double Radius { get { return m_radius; } }
-        public double StartAngle { get { return m_startAngle; } }
-        public double SweepAngle { get { return m_sweepAngle; } }
+        public Point Center { get; }
+        public UnitVector Normal { get; }
+        public double Radius { get; }
+        public double StartAngle { get; }
+        public double SweepAngle { get; }
 
-        public CurveEvaluator Evaluator
-        {
-            get { return new CurveEvaluator(_t => Shapes.Around(m_center, m_normal, m_radius, _t, 0.0)); }
-        }
+        public CurveEvaluator Evaluator => new CurveEvaluator(_t => Shapes.Around(Center, Normal, Radius, _t, 0.0));
     }
 
-    /// <summary>
-    /// A straight segment between two points.
-    /// </summary>
+    /// <summary>A straight segment between two points.</summary>
     public class LineSegment
     {
-        private readonly Point m_startPoint;
-        private readonly Point m_endPoint;
-
         public LineSegment(Point _startPoint, Point _endPoint)
         {
-            m_startPoint = _startPoint;
-            m_endPoint = _endPoint;
+            StartPoint = _startPoint;
+            EndPoint = _endPoint;
         }
 
-        public Point StartPoint { get { return m_startPoint; } }
-        public Point EndPoint { get { return m_endPoint; } }
+        public Point StartPoint { get; }
+        public Point EndPoint { get; }
     }
 
-    /// <summary>
-    /// An infinite line through a point.
-    /// </summary>
+    /// <summary>An unbounded line through a point.</summary>
     public class Line
     {
-        private readonly Point m_rootPoint;
-        private readonly UnitVector m_direction;
-
         public Line(Point _rootPoint, UnitVector _direction)
         {
-            m_rootPoint = _rootPoint;
-            m_direction = _direction;
+            RootPoint = _rootPoint;
+            Direction = _direction;
         }
 
-        public Point RootPoint { get { return m_rootPoint; } }
-        public UnitVector Direction { get { return m_direction; } }
+        public Point RootPoint { get; }
+        public UnitVector Direction { get; }
     }
 
     #endregion

@@ -1,14 +1,12 @@
 // Stand-in for the CAD host's API (namespace Inventor): a plain in-memory model, not the host.
 // Client graphics: data sets (colours, coordinates) and the nodes and lines drawn from them.
-// Nothing is drawn; the objects only keep what is put in. Ids are unique per owner.
+// Nothing is drawn; the objects keep what is put in. Ids are unique per owner.
 using System;
 using System.Collections.Generic;
 
 namespace Inventor
 {
-    /// <summary>
-    /// Lookups that throw ArgumentException for a missing key, as the host does.
-    /// </summary>
+    /// <summary>Lookups that throw ArgumentException for a missing key, as the host does.</summary>
     internal static class Lookup
     {
         internal static TValue Find<TKey, TValue>(Dictionary<TKey, TValue> _items, TKey _key)
@@ -24,16 +22,13 @@ namespace Inventor
 
     #region Data sets
 
-    /// <summary>
-    /// A document's graphics data sets, by string id.
-    /// </summary>
+    /// <summary>A document's graphics data sets, by string id.</summary>
     public class GraphicsDataSetsCollection
     {
         internal readonly Dictionary<string, GraphicsDataSets> m_items = new Dictionary<string, GraphicsDataSets>();
 
-        internal GraphicsDataSetsCollection()
-        {
-        }
+        public GraphicsDataSets this[string _id] => Lookup.Find(m_items, _id);
+        public int Count => m_items.Count;
 
         public GraphicsDataSets Add(string _id)
         {
@@ -41,14 +36,9 @@ namespace Inventor
             m_items.Add(_id, dataSets);
             return dataSets;
         }
-
-        public GraphicsDataSets this[string _id] { get { return Lookup.Find(m_items, _id); } }
-        public int Count { get { return m_items.Count; } }
     }
 
-    /// <summary>
-    /// Colour and coordinate sets, by int id.
-    /// </summary>
+    /// <summary>Colour and coordinate sets, by int id.</summary>
     public class GraphicsDataSets
     {
         private readonly GraphicsDataSetsCollection m_owner;
@@ -60,6 +50,9 @@ namespace Inventor
             m_owner = _owner;
             m_id = _id;
         }
+
+        public object ItemById(int _id) => Lookup.Find(m_sets, _id);
+        public void Delete() => m_owner.m_items.Remove(m_id);
 
         public GraphicsColorSet CreateColorSet(int _id)
         {
@@ -74,84 +67,53 @@ namespace Inventor
             m_sets.Add(_id, coordinateSet);
             return coordinateSet;
         }
-
-        public object ItemById(int _id)
-        {
-            return Lookup.Find(m_sets, _id);
-        }
-
-        public void Delete()
-        {
-            m_owner.m_items.Remove(m_id);
-        }
     }
 
-    /// <summary>
-    /// Colours (red, green, blue) at 1-based indices.
-    /// </summary>
+    /// <summary>Colours (red, green, blue) at 1-based indices.</summary>
     public class GraphicsColorSet
     {
-        private readonly int m_id;
         private readonly List<byte[]> m_colors = new List<byte[]>();
 
         internal GraphicsColorSet(int _id)
         {
-            m_id = _id;
+            Id = _id;
         }
 
-        public int Id { get { return m_id; } }
-        public int Count { get { return m_colors.Count; } }
-
-        public void Add(int _index, byte _red, byte _green, byte _blue)
-        {
-            m_colors.Insert(_index - 1, new byte[] { _red, _green, _blue });
-        }
+        public int Id { get; }
+        public int Count => m_colors.Count;
+        public void Add(int _index, byte _red, byte _green, byte _blue) => m_colors.Insert(_index - 1, new byte[] { _red, _green, _blue });
     }
 
-    /// <summary>
-    /// Points at 1-based indices.
-    /// </summary>
+    /// <summary>Points at 1-based indices.</summary>
     public class GraphicsCoordinateSet
     {
         private readonly GraphicsDataSets m_owner;
-        private readonly int m_id;
         private readonly List<Point> m_points = new List<Point>();
 
         internal GraphicsCoordinateSet(GraphicsDataSets _owner, int _id)
         {
             m_owner = _owner;
-            m_id = _id;
+            Id = _id;
         }
 
-        public int Id { get { return m_id; } }
-        public int Count { get { return m_points.Count; } }
-        public Point this[int _index] { get { return m_points[_index - 1]; } }
-
-        public void Add(int _index, Point _point)
-        {
-            m_points.Insert(_index - 1, _point);
-        }
-
-        public void Delete()
-        {
-            m_owner.m_sets.Remove(m_id);
-        }
+        public int Id { get; }
+        public int Count => m_points.Count;
+        public Point this[int _index] => m_points[_index - 1];
+        public void Add(int _index, Point _point) => m_points.Insert(_index - 1, _point);
+        public void Delete() => m_owner.m_sets.Remove(Id);
     }
 
     #endregion
 
     #region Client graphics
 
-    /// <summary>
-    /// A component definition's client graphics, by string id.
-    /// </summary>
+    /// <summary>A component definition's client graphics, by string id.</summary>
     public class ClientGraphicsCollection
     {
         internal readonly Dictionary<string, ClientGraphics> m_items = new Dictionary<string, ClientGraphics>();
 
-        internal ClientGraphicsCollection()
-        {
-        }
+        public ClientGraphics this[string _id] => Lookup.Find(m_items, _id);
+        public int Count => m_items.Count;
 
         public ClientGraphics Add(string _id)
         {
@@ -159,14 +121,9 @@ namespace Inventor
             m_items.Add(_id, clientGraphics);
             return clientGraphics;
         }
-
-        public ClientGraphics this[string _id] { get { return Lookup.Find(m_items, _id); } }
-        public int Count { get { return m_items.Count; } }
     }
 
-    /// <summary>
-    /// Graphics nodes in the order they were added.
-    /// </summary>
+    /// <summary>Graphics nodes in the order they were added (1-based).</summary>
     public class ClientGraphics
     {
         private readonly ClientGraphicsCollection m_owner;
@@ -179,8 +136,9 @@ namespace Inventor
             m_id = _id;
         }
 
-        public int Count { get { return m_nodes.Count; } }
-        public GraphicsNode this[int _index] { get { return m_nodes[_index - 1]; } }
+        public int Count => m_nodes.Count;
+        public GraphicsNode this[int _index] => m_nodes[_index - 1];
+        public void Delete() => m_owner.m_items.Remove(m_id);
 
         public GraphicsNode AddNode(int _id)
         {
@@ -202,31 +160,24 @@ namespace Inventor
             }
             return node;
         }
-
-        public void Delete()
-        {
-            m_owner.m_items.Remove(m_id);
-        }
     }
 
-    /// <summary>
-    /// A node holding line graphics.
-    /// </summary>
+    /// <summary>A node holding line graphics (1-based).</summary>
     public class GraphicsNode
     {
         private readonly ClientGraphics m_owner;
-        private readonly int m_id;
         private readonly List<LineGraphics> m_lines = new List<LineGraphics>();
 
         internal GraphicsNode(ClientGraphics _owner, int _id)
         {
             m_owner = _owner;
-            m_id = _id;
+            Id = _id;
         }
 
-        public int Id { get { return m_id; } }
-        public int Count { get { return m_lines.Count; } }
-        public LineGraphics this[int _index] { get { return m_lines[_index - 1]; } }
+        public int Id { get; }
+        public int Count => m_lines.Count;
+        public LineGraphics this[int _index] => m_lines[_index - 1];
+        public void Delete() => m_owner.m_nodes.Remove(this);
 
         public LineGraphics AddLineGraphics()
         {
@@ -234,27 +185,13 @@ namespace Inventor
             m_lines.Add(lines);
             return lines;
         }
-
-        public void Delete()
-        {
-            m_owner.m_nodes.Remove(this);
-        }
     }
 
-    /// <summary>
-    /// Lines through a coordinate set, coloured by a colour set.
-    /// </summary>
+    /// <summary>Lines through a coordinate set, coloured by a colour set.</summary>
     public class LineGraphics
     {
-        private GraphicsCoordinateSet m_coordinateSet;
-        private GraphicsColorSet m_colorSet;
-
-        internal LineGraphics()
-        {
-        }
-
-        public GraphicsCoordinateSet CoordinateSet { get { return m_coordinateSet; } set { m_coordinateSet = value; } }
-        public GraphicsColorSet ColorSet { get { return m_colorSet; } set { m_colorSet = value; } }
+        public GraphicsCoordinateSet CoordinateSet { get; set; }
+        public GraphicsColorSet ColorSet { get; set; }
     }
 
     #endregion
