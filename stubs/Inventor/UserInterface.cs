@@ -6,12 +6,14 @@ using System.Collections.Generic;
 
 namespace Inventor
 {
+    /// <summary>How a command treats the model.</summary>
     public enum CommandTypesEnum
     {
         kNonShapeEditCmdType,
         kQueryOnlyCmdType
     }
 
+    /// <summary>When a button shows its text.</summary>
     public enum ButtonDisplayEnum
     {
         kAlwaysDisplayText,
@@ -20,6 +22,7 @@ namespace Inventor
 
     #region Commands
 
+    /// <summary>The handler of a button's OnExecute event.</summary>
     public delegate void ButtonDefinitionSink_OnExecuteEventHandler(NameValueMap Context);
 
     /// <summary>The context of a command; always empty here.</summary>
