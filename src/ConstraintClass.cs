@@ -1212,7 +1212,7 @@ namespace INMotion2011Project
 
         /// <summary>
         /// Builds fresh, unconverted entity frames for both markers and returns the starting
-        /// rotation angle about Z between them, in radians from 0 to pi. Driven rotations add this
+        /// rotation angle about Z between them, in radians from -pi to pi. Driven rotations add this
         /// angle so that motion starts from the assembled pose.
         /// </summary>
         public double GetAngleXForConstraintMarkers()
@@ -1240,17 +1240,17 @@ namespace INMotion2011Project
             if (angleZZf < 0.1)
             {
                 // With aligned Z axes, an X1-to-Y2 angle of pi/2 or more keeps the X angle as it
-                // is; otherwise pi minus it is used. For example, XX = 0.3 and XY = 1.87 gives
-                // 0.3, while XY = 1.27 gives about 2.84.
-                if (angleXYf >= m_PI / 2 && angleXYf < m_PI) { angleX = angleXXf; }
-                else {angleX = m_PI - angleXXf;}
+                // is; otherwise the rotation is the other way and the angle is negated. For
+                // example, XX = 0.3 and XY = 1.87 gives 0.3, while XY = 1.27 gives -0.3.
+                if (angleXYf >= m_PI / 2) { angleX = angleXXf; }
+                else {angleX = -angleXXf;}
             }
             else
             {
                 // With flipped Z axes the half-range test is mirrored: an X1-to-Y2 angle below
                 // pi/2 keeps the X angle.
                 if (angleXYf >= 0 && angleXYf < m_PI / 2) { angleX = angleXXf; }
-                else { angleX = m_PI - angleXXf; }
+                else { angleX = -angleXXf; }
             }
             return angleX;
         }
@@ -1589,6 +1589,7 @@ namespace INMotion2011Project
 
             Vector vectorTemp = GetOrthogonalVector(vectorZx, vectorZy, vectorZz);
             Vector vectorY = vectorZ.CrossProduct(vectorTemp);
+            vectorY.Normalize();
             Vector vectorX = vectorY.CrossProduct(vectorZ);
 
             Matrix _entityTransformationF = m_OTG.CreateMatrix();

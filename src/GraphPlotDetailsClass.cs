@@ -142,7 +142,7 @@ namespace INMotion2011Project
                     measurement = "Angular Velocity";
                     break;
                 case 4:
-                    measurement = "Angular Accelaration";
+                    measurement = "Angular Acceleration";
                     break;
             }
 

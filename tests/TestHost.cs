@@ -118,7 +118,10 @@ namespace INMotion2011Project.Tests
             }
             else if (m_answers.Count > 0)
             {
-                m_answers.Dequeue()(dialog);
+                // Answered after this tick returns, so that a message box the answer opens is
+                // answered by a later tick.
+                Action<Form> answer = m_answers.Dequeue();
+                dialog.BeginInvoke(new Action(() => answer(dialog)));
             }
             else
             {
