@@ -15,8 +15,8 @@ namespace INMotion2011
         public string MarkerJ { get; set; }
     }
 
-    /// <summary>A joint that allows rotation about the markers' common Z axis.</summary>
-    public class CSMRevoluteJoint : CSMJoint
+    /// <summary>A joint that turns about the markers' common Z axis, which can be driven or freed.</summary>
+    public abstract class CSMRotatingJoint : CSMJoint
     {
         /// <summary>The driven rotation, null until AddRotation is called.</summary>
         public CSMRotationalMotion RotationalMotion { get; private set; }
@@ -38,35 +38,20 @@ namespace INMotion2011
         }
     }
 
+    /// <summary>A joint that allows rotation about the markers' common Z axis.</summary>
+    public class CSMRevoluteJoint : CSMRotatingJoint { }
+
     /// <summary>A joint that allows rotation about and translation along the common Z axis.</summary>
-    public class CSMCylindricalJoint : CSMJoint
+    public class CSMCylindricalJoint : CSMRotatingJoint
     {
-        /// <summary>The driven rotation, null until AddRotation is called.</summary>
-        public CSMRotationalMotion RotationalMotion { get; private set; }
         /// <summary>The driven translation, null until AddTranslation is called.</summary>
         public CSMTranslationalMotion TranslationalMotion { get; private set; }
-        /// <summary>The free Z rotation, null until AllowZRotation is called.</summary>
-        public CSMAllowZRotation AllowZRotationObject { get; private set; }
-
-        /// <summary>Gives the joint a new driven rotation and returns it.</summary>
-        public object AddRotation()
-        {
-            RotationalMotion = new CSMRotationalMotion();
-            return RotationalMotion;
-        }
 
         /// <summary>Gives the joint a new driven translation and returns it.</summary>
         public object AddTranslation()
         {
             TranslationalMotion = new CSMTranslationalMotion();
             return TranslationalMotion;
-        }
-
-        /// <summary>Gives the joint a new free Z rotation and returns it.</summary>
-        public object AllowZRotation()
-        {
-            AllowZRotationObject = new CSMAllowZRotation();
-            return AllowZRotationObject;
         }
     }
 

@@ -103,28 +103,17 @@ namespace INMotion2011
     /// <summary>
     /// A part's centre of mass, mass and moments of inertia.
     /// </summary>
-    public class CSMMassMarker
+    public class CSMMassMarker : CSMMarker
     {
-        private readonly Func<string> m_ownerFullName;
-
-        internal CSMMassMarker(Func<string> _ownerFullName)
+        internal CSMMassMarker(Func<string> _ownerFullName) : base(_ownerFullName)
         {
-            m_ownerFullName = _ownerFullName;
         }
 
-        /// <summary>The marker's name.</summary>
-        public string Name { get; set; }
         /// <summary>The centre of mass in the part's frame (3 values, metres).</summary>
         public Array rFfF { get; set; }
         /// <summary>The mass in kilograms.</summary>
         public double Mass { get; set; }
         /// <summary>Ixx, Iyy, Izz, Ixy, Ixz, Iyz (6 values, kg*m^2).</summary>
         public Array IxxIyyIzzIxyIxzIyz { get; set; }
-
-        /// <summary>The owner's full name, "/", and the marker's name.</summary>
-        public string FullName()
-        {
-            return m_ownerFullName() + "/" + Name;
-        }
     }
 }
