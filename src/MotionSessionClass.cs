@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Inventor;
 using INMotion2011;
@@ -26,27 +25,6 @@ namespace INMotion2011Project
         private SimulationSettingsClass m_simulationSettingsClass;
         private CSMApplication m_CADSMClass;
         private bool m_simulatorDeckIsShown;
-
-        /// <summary>
-        /// The kind of each entity identifier, for telling the joint of a mate or flush constraint.
-        /// An identifier not listed here (a circular edge) makes no such joint.
-        /// </summary>
-        private static readonly Dictionary<string, string> m_entityKinds = new Dictionary<string, string>
-        {
-            { "Plane", "Planar" }, { "Workplane", "Planar" },
-            { "Cyl", "Axial" }, { "Cone", "Axial" }, { "EdgeLinear", "Axial" }, { "Workaxis", "Axial" },
-            { "Workpoint", "Point" }, { "Sph", "Point" }
-        };
-
-        /// <summary>
-        /// The joint type of a mate or flush constraint by the kinds of its two entities, in
-        /// ordinal order.
-        /// </summary>
-        private static readonly Dictionary<string, string> m_jointTypesByKinds = new Dictionary<string, string>
-        {
-            { "Planar+Planar", "Planar" }, { "Axial+Axial", "Cylindrical" }, { "Point+Point", "Spherical" },
-            { "Axial+Point", "PointInLine" }, { "Planar+Point", "PointInPlane" }, { "Axial+Planar", "LineInPlane" }
-        };
         #endregion
 
         #region "Properties"
@@ -189,7 +167,15 @@ namespace INMotion2011Project
             {
                 _occurrence = _occurrence.ParentOccurrence;
             }
-            return m_occurrenceClassList.Find(occurrenceClass => occurrenceClass.Occurrence == _occurrence);
+            OccurrenceClass topOccurrenceClass = null;
+            foreach (OccurrenceClass occurrenceClass in m_occurrenceClassList)
+            {
+                if (occurrenceClass.Occurrence == _occurrence)
+                {
+                    topOccurrenceClass = occurrenceClass;
+                }
+            }
+            return topOccurrenceClass;
         }
 
         /// <summary>
@@ -253,7 +239,6 @@ namespace INMotion2011Project
         private static string GetJointType(AssemblyConstraint _constraint, string _jointIdentifier1, string _jointIdentifier2)
         {
             string jointType = "";
-            string kind1, kind2;
             if (_constraint is InsertConstraint)
             {
                 jointType = "Revolute";
@@ -266,13 +251,61 @@ namespace INMotion2011Project
             {
                 jointType = "Tangent";
             }
-            else if ((_constraint is MateConstraint || _constraint is FlushConstraint)
-                && m_entityKinds.TryGetValue(_jointIdentifier1, out kind1) && m_entityKinds.TryGetValue(_jointIdentifier2, out kind2))
+            else if (_constraint is MateConstraint || _constraint is FlushConstraint)
             {
-                string kinds = string.CompareOrdinal(kind1, kind2) <= 0 ? kind1 + "+" + kind2 : kind2 + "+" + kind1;
-                jointType = m_jointTypesByKinds[kinds];
+                switch (GetEntityKind(_jointIdentifier1) + "+" + GetEntityKind(_jointIdentifier2))
+                {
+                    case "Planar+Planar":
+                        jointType = "Planar";
+                        break;
+                    case "Axial+Axial":
+                        jointType = "Cylindrical";
+                        break;
+                    case "Point+Point":
+                        jointType = "Spherical";
+                        break;
+                    case "Axial+Point":
+                    case "Point+Axial":
+                        jointType = "PointInLine";
+                        break;
+                    case "Planar+Point":
+                    case "Point+Planar":
+                        jointType = "PointInPlane";
+                        break;
+                    case "Axial+Planar":
+                    case "Planar+Axial":
+                        jointType = "LineInPlane";
+                        break;
+                }
             }
             return jointType;
+        }
+
+        /// <summary>
+        /// The kind of an entity identifier, for telling the joint of a mate or flush constraint,
+        /// or an empty string for one that makes no such joint (a circular edge).
+        /// </summary>
+        private static string GetEntityKind(string _jointIdentifier)
+        {
+            string kind = "";
+            switch (_jointIdentifier)
+            {
+                case "Plane":
+                case "Workplane":
+                    kind = "Planar";
+                    break;
+                case "Cyl":
+                case "Cone":
+                case "EdgeLinear":
+                case "Workaxis":
+                    kind = "Axial";
+                    break;
+                case "Workpoint":
+                case "Sph":
+                    kind = "Point";
+                    break;
+            }
+            return kind;
         }
 
         /// <summary>
@@ -341,40 +374,99 @@ namespace INMotion2011Project
         /// </summary>
         public ConstraintClass GetConstraintClassFromNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
-            return m_constraintClassList.FindLast(constraintClass => constraintClass.BrowserNode.BrowserNodeDefinition.Label == _browserNodeDefinition.Label);
+            ConstraintClass labelConstraintClass = null;
+            foreach (ConstraintClass constraintClass in m_constraintClassList)
+            {
+                if (constraintClass.BrowserNode.BrowserNodeDefinition.Label == _browserNodeDefinition.Label)
+                {
+                    labelConstraintClass = constraintClass;
+                }
+            }
+            return labelConstraintClass;
         }
 
         public ConstraintClass GetConstraintClassFromRotationNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
-            return GetConstraintClassFromPropertyNode(constraintClass => constraintClass.RotationClass?.BrowserNode, _browserNodeDefinition);
+            return GetConstraintClassFromPropertyNode("Rotation", _browserNodeDefinition);
         }
 
         public ConstraintClass GetConstraintClassFromTranslationNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
-            return GetConstraintClassFromPropertyNode(constraintClass => constraintClass.TranslationClass?.BrowserNode, _browserNodeDefinition);
+            return GetConstraintClassFromPropertyNode("Translation", _browserNodeDefinition);
         }
 
         public ConstraintClass GetConstraintClassFromTorqueNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
-            return GetConstraintClassFromPropertyNode(constraintClass => constraintClass.TorquePropertyClass?.BrowserNode, _browserNodeDefinition);
+            return GetConstraintClassFromPropertyNode("Torque", _browserNodeDefinition);
         }
 
         public ConstraintClass GetConstraintClassFromRotarySpringNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
-            return GetConstraintClassFromPropertyNode(constraintClass => constraintClass.RotarySpringPropertyClass?.BrowserNode, _browserNodeDefinition);
+            return GetConstraintClassFromPropertyNode("RotarySpring", _browserNodeDefinition);
         }
 
         public ConstraintClass GetConstraintClassFromLinearDamperNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
-            return GetConstraintClassFromPropertyNode(constraintClass => constraintClass.LinearDamperPropertyClass?.BrowserNode, _browserNodeDefinition);
+            return GetConstraintClassFromPropertyNode("LinearDamper", _browserNodeDefinition);
         }
 
         /// <summary>
         /// The joint whose motion or data property has the node of this definition, or null.
         /// </summary>
-        private ConstraintClass GetConstraintClassFromPropertyNode(Func<ConstraintClass, BrowserNode> _propertyNode, BrowserNodeDefinition _browserNodeDefinition)
+        private ConstraintClass GetConstraintClassFromPropertyNode(string _property, BrowserNodeDefinition _browserNodeDefinition)
         {
-            return m_constraintClassList.Find(constraintClass => _propertyNode(constraintClass) != null && _propertyNode(constraintClass).BrowserNodeDefinition == _browserNodeDefinition);
+            ConstraintClass propertyConstraintClass = null;
+            foreach (ConstraintClass constraintClass in m_constraintClassList)
+            {
+                BrowserNode propertyNode = GetPropertyNode(constraintClass, _property);
+                if (propertyNode != null && propertyNode.BrowserNodeDefinition == _browserNodeDefinition)
+                {
+                    propertyConstraintClass = constraintClass;
+                }
+            }
+            return propertyConstraintClass;
+        }
+
+        /// <summary>
+        /// The node of the joint's motion or data property of this kind, or null when it has none.
+        /// </summary>
+        private static BrowserNode GetPropertyNode(ConstraintClass _constraintClass, string _property)
+        {
+            BrowserNode propertyNode = null;
+            switch (_property)
+            {
+                case "Rotation":
+                    if (_constraintClass.RotationClass != null)
+                    {
+                        propertyNode = _constraintClass.RotationClass.BrowserNode;
+                    }
+                    break;
+                case "Translation":
+                    if (_constraintClass.TranslationClass != null)
+                    {
+                        propertyNode = _constraintClass.TranslationClass.BrowserNode;
+                    }
+                    break;
+                case "Torque":
+                    if (_constraintClass.TorquePropertyClass != null)
+                    {
+                        propertyNode = _constraintClass.TorquePropertyClass.BrowserNode;
+                    }
+                    break;
+                case "RotarySpring":
+                    if (_constraintClass.RotarySpringPropertyClass != null)
+                    {
+                        propertyNode = _constraintClass.RotarySpringPropertyClass.BrowserNode;
+                    }
+                    break;
+                case "LinearDamper":
+                    if (_constraintClass.LinearDamperPropertyClass != null)
+                    {
+                        propertyNode = _constraintClass.LinearDamperPropertyClass.BrowserNode;
+                    }
+                    break;
+            }
+            return propertyNode;
         }
 
         /// <summary>
@@ -382,15 +474,18 @@ namespace INMotion2011Project
         /// </summary>
         public MarkerClass GetMarkerClassFromBrowserNodeDefinition(BrowserNodeDefinition _browserNodeDefinition)
         {
+            MarkerClass nodeMarkerClass = null;
             foreach (OccurrenceClass occurrenceClass in m_occurrenceClassList)
             {
-                MarkerClass markerClass = occurrenceClass.MarkerClassList.Find(marker => marker.BrowserNode != null && marker.BrowserNode.BrowserNodeDefinition == _browserNodeDefinition);
-                if (markerClass != null)
+                foreach (MarkerClass markerClass in occurrenceClass.MarkerClassList)
                 {
-                    return markerClass;
+                    if (markerClass.BrowserNode != null && markerClass.BrowserNode.BrowserNodeDefinition == _browserNodeDefinition)
+                    {
+                        nodeMarkerClass = markerClass;
+                    }
                 }
             }
-            return null;
+            return nodeMarkerClass;
         }
 
         /// <summary>
@@ -398,7 +493,15 @@ namespace INMotion2011Project
         /// </summary>
         public OccurrenceClass GetOccurrenceClassOfMarkerClass(MarkerClass _markerClass)
         {
-            return m_occurrenceClassList.Find(occurrenceClass => occurrenceClass.MarkerClassList.Contains(_markerClass));
+            OccurrenceClass markerOccurrenceClass = null;
+            foreach (OccurrenceClass occurrenceClass in m_occurrenceClassList)
+            {
+                if (occurrenceClass.MarkerClassList.Contains(_markerClass))
+                {
+                    markerOccurrenceClass = occurrenceClass;
+                }
+            }
+            return markerOccurrenceClass;
         }
         #endregion
 
