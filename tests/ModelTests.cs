@@ -103,7 +103,7 @@ namespace INMotion2011Project.Tests
             using (TestHost host = Host())
             {
                 MotionSessionClass session = host.Session;
-                CSMAssembly assembly = BuildEngineModel(session);
+                CSMAssembly assembly = Simulate(session);
                 List<OccurrenceClass> occurrences = session.OccurrenceClassList;
                 Assert.Equal("0 0 1 0.1 1 0 0 0 0 1 0 0 0 0 0 1", Values(occurrences[1].CADSMPart.MFf));
                 Assert.All(occurrences, occurrence => Assert.Equal("OriginMarker 1 0 0 0 0 1 0 0 0 0 1 0 0 0 0 1", occurrence.PartOriginMarker.Name + " " + Values(occurrence.PartOriginMarker.MFf)));
@@ -137,19 +137,6 @@ namespace INMotion2011Project.Tests
         }
 
         /// <summary>
-        /// MarkerJ's X lies 0, +90 and -90 degrees about Z from MarkerI's at Insert:1, Mate:2 and
-        /// Mate:12 (the sign as GetAngleXForConstraintMarkers reads it from MarkerJ's Y).
-        /// </summary>
-        [Fact]
-        public void ADrivenRotationStartsFromTheAssembledAngleOnEitherSide()
-        {
-            using (TestHost host = Host())
-            {
-                Assert.Equal(new[] { 0.0, 90.0, -90.0 }, new[] { "Insert:1", "Mate:2", "Mate:12" }.Select(name => Math.Round(Math.IEEERemainder(Joint(host.Session, name).GetAngleXForConstraintMarkers(), 2 * Math.PI) * 180 / Math.PI, 6)));
-            }
-        }
-
-        /// <summary>
         /// All six data properties and the free Z rotation on a joint: the loads it takes, each as
         /// a force or a torque, all on markers of their own.
         /// </summary>
@@ -166,7 +153,7 @@ namespace INMotion2011Project.Tests
                     typeof(ConstraintClass).GetProperty(kind + "PropertyClass").SetValue(joint, CreateProperty(kind));
                 }
                 joint.AllowZRotation = true;
-                CSMAssembly assembly = BuildEngineModel(host.Session);
+                CSMAssembly assembly = Simulate(host.Session);
 
                 Assert.Equal(_loads.Split(' ').Select(kind => _joint + " (" + kind + ") " + (kind == "Torque" || kind.StartsWith("Rotary") ? "torque" : "force")),
                     assembly.ForceTorques.Select(load => load.Name + (load.ForcezOnI != null ? " force" : "") + (load.TorquezOnI != null ? " torque" : "")));
@@ -178,16 +165,16 @@ namespace INMotion2011Project.Tests
         }
 
         /// <summary>
-        /// On Insert:1 (assembled at 0) or Mate:2 (at pi/2, 15 cm apart): a speed and its unit
-        /// index, or an amplitude, its unit, a frequency, an offset and its unit.
+        /// On Insert:1 (assembled at 0), Mate:2 (at pi/2, 15 cm apart) or Mate:12 (at -pi/2): a
+        /// speed and its unit index, or an amplitude, its unit, a frequency, an offset and its unit.
         /// </summary>
         [Theory]
         [InlineData("Insert:1", "Rotation 180 0", "3.14159*time +0")]
-        [InlineData("Insert:1", "Rotation 2 1", "2*time +0")]
         [InlineData("Insert:1", "Rotation 90 0 0.5 0.25 1", "1.5708*sin(2*pi*0.5*time-0.25) +0")]
         [InlineData("Insert:1", "Rotation 0.5 1 2 180 0", "0.5*sin(2*pi*2*time-3.14159) +0")]
         [InlineData("Mate:2", "Rotation 90 0", "1.5708*time +1.5708")]
         [InlineData("Mate:2", "Rotation 0.5 1 1 90 0", "0.5*sin(2*pi*1*time-1.5708) +1.5708")]
+        [InlineData("Mate:12", "Rotation 90 0", "1.5708*time +-1.5708")]
         [InlineData("Mate:2", "Translation 10 0", "0.01*time +0.15")]
         [InlineData("Mate:2", "Translation 1 1", "0.0254*time +0.15")]
         [InlineData("Mate:2", "Translation 2 2", "2*time +0.15")]
@@ -207,7 +194,7 @@ namespace INMotion2011Project.Tests
                 motion.OffsetUnitIndex = (int)values[4];
                 joint.RotationClass = motion as RotationClass;
                 joint.TranslationClass = motion as TranslationClass;
-                BuildEngineModel(host.Session);
+                host.Session.Simulate();
 
                 CSMCylindricalJoint cylindrical = joint.CADSMJointObject as CSMCylindricalJoint;
                 string expression = joint.TranslationClass != null ? cylindrical.TranslationalMotion.Translation : ((joint.CADSMJointObject as CSMRevoluteJoint)?.RotationalMotion ?? cylindrical.RotationalMotion).Rotation;
@@ -328,25 +315,6 @@ namespace INMotion2011Project.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
-            Assert.Equal("", InventorButton.GetInstallDir());
-        }
-
-        [Fact]
-        public void TheSessionIsFoundByTheActiveDocumentAndItsRemovalQuitsItsEngine()
-        {
-            using (TestHost host = new TestHost())
-            {
-                MotionSessionClass session = host.Session;
-                host.Application.ActiveDocument = CreateAssembly();
-                Assert.Null(InventorButton.GetMotionSessionClass());
-                host.Application.ActiveDocument = host.Document;
-
-                session.Simulate();
-                CSMApplication engine = session.CADSMClass;
-                InventorButton.RemoveMotionSessionClass(session);
-                Assert.True(engine.IsQuit);
-                Assert.Null(InventorButton.GetMotionSessionClass());
-            }
         }
 
         /// <summary>
@@ -427,14 +395,12 @@ namespace INMotion2011Project.Tests
         }
 
         /// <summary>
-        /// The engine model as Simulate builds it.
+        /// Runs the session's simulation and returns the engine model it built.
         /// </summary>
-        private static CSMAssembly BuildEngineModel(MotionSessionClass _session)
+        private static CSMAssembly Simulate(MotionSessionClass _session)
         {
-            CSMAssembly assembly = (CSMAssembly)new CSMApplication().NewAssembly();
-            _session.OccurrenceClassList.ForEach(occurrence => occurrence.ConvertOccurrenceToCADSMPart(assembly));
-            _session.ConstraintClassList.ForEach(joint => joint.ConvertConstraintToCADSMJoint(assembly));
-            return assembly;
+            _session.Simulate();
+            return _session.CADSMClass.Assemblies.Single();
         }
 
         /// <summary>

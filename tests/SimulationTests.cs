@@ -70,11 +70,11 @@ namespace INMotion2011Project.Tests
         }
 
         [Theory]
-        [InlineData("x", "1", "0.1", "1e-6")]
-        [InlineData("0", "1", "0", "1e-6")]
-        [InlineData("0", "1", "0.1", "-1")]
-        [InlineData("1", "0.5", "0.1", "1e-6")]
-        public void TheDeckRefusesBadSettingsAndRunsNothing(string _timeStart, string _timeEnd, string _frameInterval, string _errorTolerance)
+        [InlineData("x", "1", "0.1", "1e-6", "Please enter a valid number for Time Start.")]
+        [InlineData("0", "1", "0", "1e-6", "Frame Interval must be a positive number.")]
+        [InlineData("0", "1", "0.1", "-1", "Error Tolerance must be a positive number.")]
+        [InlineData("1", "0.5", "0.1", "1e-6", "Time End must be greater than Time Start.")]
+        public void TheDeckRefusesBadSettingsAndRunsNothing(string _timeStart, string _timeEnd, string _frameInterval, string _errorTolerance, string _message)
         {
             using (TestHost host = new TestHost())
             {
@@ -82,7 +82,7 @@ namespace INMotion2011Project.Tests
                 Form deck = TestHost.OpenForm<ShowSimulationAndPlaybackDeckCmdDlg>();
                 TestHost.Fill(deck, "buttonSimulate", "textBoxTimeStart", _timeStart, "textBoxTimeEnd", _timeEnd, "textBoxFrameInterval", _frameInterval, "textBoxErrorTolerance", _errorTolerance);
 
-                Assert.Single(host.Messages);
+                Assert.Equal(_message, host.Messages.Single());
                 Assert.Empty(host.Session.SimulationFrameClassList);
                 Assert.Null(host.Session.CADSMClass);
                 Assert.Equal(1.0, host.Session.SimulationSettingsClass.TimeEnd);

@@ -47,6 +47,9 @@ namespace INMotion2011Project.Tests
 
                 MotionSessionClass session = host.Session;
                 Assert.Equal("Example.iam", session.DocumentName);
+                host.Application.ActiveDocument = new AssemblyDocument("Other.iam");
+                Assert.Null(InventorButton.GetMotionSessionClass());
+                host.Application.ActiveDocument = host.Document;
                 Assert.Equal(new[] { "Base:1", "Crank:1", "Slider:1" }, session.OccurrenceClassList.Select(occurrence => occurrence.BrowserNode.BrowserNodeDefinition.Label));
                 BrowserNode crankMarkers = TestHost.Child(session.OccurrenceClassList[1].BrowserNode, "Markers");
                 Assert.Equal(new[] { "Origin Marker", "Insert:1:MarkerJ" }, crankMarkers.BrowserNodes.Select(node => node.BrowserNodeDefinition.Label));

@@ -12,9 +12,11 @@ namespace INMotion2011
     {
         /// <summary>True once Quit has been called.</summary>
         public bool IsQuit { get; private set; }
+        /// <summary>The assemblies NewAssembly has given, in order.</summary>
+        public List<CSMAssembly> Assemblies { get; } = new List<CSMAssembly>();
 
         /// <summary>
-        /// Returns a new, empty CSMAssembly named "Assembly".
+        /// Returns a new, empty CSMAssembly named "Assembly" and keeps it in Assemblies.
         /// </summary>
         /// <exception cref="InvalidOperationException">The application has been quit.</exception>
         public object NewAssembly()
@@ -23,7 +25,9 @@ namespace INMotion2011
             {
                 throw new InvalidOperationException("The simulation engine has been quit.");
             }
-            return new CSMAssembly();
+            CSMAssembly assembly = new CSMAssembly();
+            Assemblies.Add(assembly);
+            return assembly;
         }
 
         /// <summary>
