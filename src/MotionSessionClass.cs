@@ -432,39 +432,34 @@ namespace INMotion2011Project
         /// </summary>
         private static BrowserNode GetPropertyNode(ConstraintClass _constraintClass, string _property)
         {
-            BrowserNode propertyNode = null;
+            MotionClass motionClass = null;
+            DynamicPropertyClass dynamicPropertyClass = null;
             switch (_property)
             {
                 case "Rotation":
-                    if (_constraintClass.RotationClass != null)
-                    {
-                        propertyNode = _constraintClass.RotationClass.BrowserNode;
-                    }
+                    motionClass = _constraintClass.RotationClass;
                     break;
                 case "Translation":
-                    if (_constraintClass.TranslationClass != null)
-                    {
-                        propertyNode = _constraintClass.TranslationClass.BrowserNode;
-                    }
+                    motionClass = _constraintClass.TranslationClass;
                     break;
                 case "Torque":
-                    if (_constraintClass.TorquePropertyClass != null)
-                    {
-                        propertyNode = _constraintClass.TorquePropertyClass.BrowserNode;
-                    }
+                    dynamicPropertyClass = _constraintClass.TorquePropertyClass;
                     break;
                 case "RotarySpring":
-                    if (_constraintClass.RotarySpringPropertyClass != null)
-                    {
-                        propertyNode = _constraintClass.RotarySpringPropertyClass.BrowserNode;
-                    }
+                    dynamicPropertyClass = _constraintClass.RotarySpringPropertyClass;
                     break;
                 case "LinearDamper":
-                    if (_constraintClass.LinearDamperPropertyClass != null)
-                    {
-                        propertyNode = _constraintClass.LinearDamperPropertyClass.BrowserNode;
-                    }
+                    dynamicPropertyClass = _constraintClass.LinearDamperPropertyClass;
                     break;
+            }
+            BrowserNode propertyNode = null;
+            if (motionClass != null)
+            {
+                propertyNode = motionClass.BrowserNode;
+            }
+            else if (dynamicPropertyClass != null)
+            {
+                propertyNode = dynamicPropertyClass.BrowserNode;
             }
             return propertyNode;
         }
