@@ -137,6 +137,35 @@ namespace INMotion2011Project.Tests
         }
 
         /// <summary>
+        /// A sub-assembly is one part: two 1 kg parts 10 cm apart on x, each 2 kg*cm^2 about every
+        /// axis through its centre, give 2 kg at 5 cm with 4, 54, 54 kg*cm^2 about that centre;
+        /// a joint on one of its parts is on the sub-assembly's part.
+        /// </summary>
+        [Fact]
+        public void ASubAssemblyIsOnePartWithItsPartsMassAndMoments()
+        {
+            AssemblyDocument document = new AssemblyDocument("Top.iam"), sub = new AssemblyDocument("Sub.iam");
+            MassProperties mass = new MassProperties(1, P(0, 0, 0), 2, 2, 2, 0, 0, 0);
+            Matrix tenAlongX = new Matrix();
+            tenAlongX.SetTranslation(new Vector(10, 0, 0), true);
+            ComponentOccurrence inner = sub.ComponentDefinition.Occurrences.Add("Part:1", new PartDocument("Part.ipt", mass), new Matrix());
+            sub.ComponentDefinition.Occurrences.Add("Part:2", new PartDocument("Part.ipt", mass), tenAlongX);
+            ComponentOccurrence b = document.ComponentDefinition.Occurrences.Add("Base:1", new PartDocument("Base.ipt", mass), new Matrix());
+            b.Grounded = true;
+            inner.ParentOccurrence = document.ComponentDefinition.Occurrences.Add("Sub:1", sub, new Matrix());
+            Edge circle = new Edge(new Circle(P(0, 0, 0), U(0, 0, 1), 1));
+            document.ComponentDefinition.Constraints.Add(new InsertConstraint("Insert:1", circle, b, circle, inner, new Parameter("0 mm", 0)));
+            using (TestHost host = new TestHost(true, document))
+            {
+                host.Session.Simulate();
+                Assert.Equal(new[] { "Assembly/Base:1", "Assembly/Sub:1" }, host.Session.OccurrenceClassList.Select(occurrence => occurrence.CADSMPart.FullName()));
+                CSMMassMarker marker = host.Session.OccurrenceClassList[1].PartMassMarker;
+                Assert.Equal("2 | 0.05 0 0 | 0.0004 0.0054 0.0054 0 0 0", Numbers(marker.Mass + " | " + Values(marker.rFfF) + " | " + Values(marker.IxxIyyIzzIxyIxzIyz)));
+                Assert.StartsWith("Assembly/Sub:1/", ((CSMJoint)host.Session.ConstraintClassList.Single().CADSMJointObject).MarkerJ);
+            }
+        }
+
+        /// <summary>
         /// MarkerJ's X lies 0, +90 and -90 degrees about Z from MarkerI's at Insert:1, Mate:2 and
         /// Mate:12 (the sign as GetAngleXForConstraintMarkers reads it from MarkerJ's Y).
         /// </summary>

@@ -36,16 +36,15 @@ namespace INMotion2011
     }
 
     /// <summary>
-    /// A model: its parts, assembly markers, joints and force-torque elements, in the order added.
+    /// A model: its parts, joints and force-torque elements, in the order added, and markers fixed
+    /// to the assembly.
     /// </summary>
     public class CSMAssembly
     {
-        /// <summary>The assembly's name, the first part of every full name; "Assembly" at first.</summary>
-        public string Name { get; set; } = "Assembly";
+        /// <summary>The assembly's name, the first part of every full name: "Assembly".</summary>
+        public string Name { get; } = "Assembly";
         /// <summary>The parts.</summary>
         public List<CSMPart> Parts { get; } = new List<CSMPart>();
-        /// <summary>The markers fixed to the assembly (ground).</summary>
-        public List<CSMMarker> Markers { get; } = new List<CSMMarker>();
         /// <summary>The joints.</summary>
         public List<CSMJoint> Joints { get; } = new List<CSMJoint>();
         /// <summary>The force-torque elements.</summary>
@@ -59,12 +58,10 @@ namespace INMotion2011
             return part;
         }
 
-        /// <summary>Adds a new marker fixed to the assembly and returns it.</summary>
+        /// <summary>Returns a new marker fixed to the assembly (ground).</summary>
         public object AddMarker()
         {
-            CSMMarker marker = new CSMMarker(() => Name);
-            Markers.Add(marker);
-            return marker;
+            return new CSMMarker(() => Name);
         }
 
         /// <summary>Adds a new force-torque element and returns it.</summary>

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace INMotion2011
 {
     /// <summary>
-    /// A rigid body of an assembly, with its markers.
+    /// A rigid body of an assembly, with its curve markers.
     /// </summary>
     public class CSMPart
     {
@@ -25,10 +25,6 @@ namespace INMotion2011
         public Array vOfO { get; set; }
         /// <summary>The initial angular velocity (3 values).</summary>
         public Array OmeOfO { get; set; }
-        /// <summary>The part's markers.</summary>
-        public List<CSMMarker> Markers { get; } = new List<CSMMarker>();
-        /// <summary>The mass marker, null until AddMassMarker is called.</summary>
-        public CSMMassMarker MassMarker { get; private set; }
         /// <summary>The part's curve markers.</summary>
         public List<CSMCurveMarker> CurveMarkers { get; } = new List<CSMCurveMarker>();
 
@@ -38,19 +34,16 @@ namespace INMotion2011
             return m_assembly.Name + "/" + Name;
         }
 
-        /// <summary>Adds a new marker to the part and returns it.</summary>
+        /// <summary>Returns a new marker fixed to the part.</summary>
         public object AddMarker()
         {
-            CSMMarker marker = new CSMMarker(FullName);
-            Markers.Add(marker);
-            return marker;
+            return new CSMMarker(FullName);
         }
 
-        /// <summary>Makes a new mass marker the part's MassMarker and returns it.</summary>
+        /// <summary>Returns a new mass marker of the part.</summary>
         public object AddMassMarker()
         {
-            MassMarker = new CSMMassMarker(FullName);
-            return MassMarker;
+            return new CSMMassMarker(FullName);
         }
 
         /// <summary>Adds a new curve marker named "CurveMarker" + its number on the part.</summary>

@@ -1,6 +1,5 @@
 // Stand-in for the CAD host's API (namespace Inventor): a plain in-memory model, not the host.
 // The selection and the model browser: panes, nodes and node definitions.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Inventor
@@ -10,7 +9,6 @@ namespace Inventor
     {
         private readonly List<object> m_items = new List<object>();
 
-        public int Count => m_items.Count;
         public object this[int _index] => m_items[_index - 1];
         public void Select(object _entity) => m_items.Add(_entity);
         public void Clear() => m_items.Clear();
@@ -21,19 +19,17 @@ namespace Inventor
     /// <summary>What a browser node shows; also what a selection of that node holds.</summary>
     public class BrowserNodeDefinition
     {
-        internal BrowserNodeDefinition(string _label, int _id)
+        internal BrowserNodeDefinition(string _label)
         {
             Label = _label;
-            Id = _id;
         }
 
-        public int Id { get; }
-        public string Label { get; set; }
+        public string Label { get; }
         public string ToolTipText { get; set; }
     }
 
     /// <summary>A document's browser panes, 1-based.</summary>
-    public class BrowserPanes : IEnumerable<BrowserPane>
+    public class BrowserPanes
     {
         private readonly SelectSet m_selectSet;
         private readonly List<BrowserPane> m_items = new List<BrowserPane>();
@@ -43,15 +39,12 @@ namespace Inventor
             m_selectSet = _selectSet;
         }
 
-        public int Count => m_items.Count;
         public BrowserPane this[int _index] => m_items[_index - 1];
-        public IEnumerator<BrowserPane> GetEnumerator() => m_items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => m_items.GetEnumerator();
-        public BrowserNodeDefinition CreateBrowserNodeDefinition(string _label, int _id) => new BrowserNodeDefinition(_label, _id);
+        public BrowserNodeDefinition CreateBrowserNodeDefinition(string _label, int _id) => new BrowserNodeDefinition(_label);
 
         public BrowserPane AddTreeBrowserPane(string _name, string _clientId, BrowserNodeDefinition _topNodeDefinition)
         {
-            BrowserPane pane = new BrowserPane(_name, new BrowserNode(_topNodeDefinition, null, m_selectSet));
+            BrowserPane pane = new BrowserPane(new BrowserNode(_topNodeDefinition, null, m_selectSet));
             m_items.Add(pane);
             return pane;
         }
@@ -60,13 +53,11 @@ namespace Inventor
     /// <summary>A tree pane of the browser.</summary>
     public class BrowserPane
     {
-        internal BrowserPane(string _name, BrowserNode _topNode)
+        internal BrowserPane(BrowserNode _topNode)
         {
-            Name = _name;
             TopNode = _topNode;
         }
 
-        public string Name { get; }
         public BrowserNode TopNode { get; }
     }
 

@@ -13,11 +13,9 @@ namespace Inventor
     {
         public PartDocument(string _fullFileName, MassProperties _massProperties)
         {
-            FullFileName = _fullFileName;
             ComponentDefinition = new PartComponentDefinition(this, _massProperties);
         }
 
-        public string FullFileName { get; }
         public GraphicsDataSetsCollection GraphicsDataSetsCollection { get; } = new GraphicsDataSetsCollection();
         public PartComponentDefinition ComponentDefinition { get; }
     }
@@ -60,7 +58,6 @@ namespace Inventor
         public virtual MassProperties MassProperties
         {
             get { return m_massProperties; }
-            set { m_massProperties = value; }
         }
     }
 
@@ -73,8 +70,9 @@ namespace Inventor
         }
     }
 
-    /// <summary>An assembly's definition. Unless set, its mass properties are its occurrences'
-    /// total mass at their mass-weighted centre, with moments 0.</summary>
+    /// <summary>An assembly's definition. Its mass properties are its occurrences' total mass at
+    /// their mass-weighted centre, with their moments, turned into the assembly's axes, about that
+    /// centre.</summary>
     public class AssemblyComponentDefinition : ComponentDefinition
     {
         internal AssemblyComponentDefinition(AssemblyDocument _document)
@@ -85,26 +83,63 @@ namespace Inventor
         public ComponentOccurrences Occurrences { get; } = new ComponentOccurrences();
         public AssemblyConstraints Constraints { get; } = new AssemblyConstraints();
 
+        /// <summary>The moments are about the centre of mass C; the products are the inertia
+        /// tensor's off-diagonal cells (-m x y for a point mass). Each occurrence's tensor T is
+        /// turned by the rotation R of its transformation (R T R^T) and moved from its centre c to
+        /// C: cell (i, j) gains m (|d|^2 delta_ij - d_i d_j), d = c - C.</summary>
         public override MassProperties MassProperties
         {
             get
             {
-                if (m_massProperties != null)
-                {
-                    return m_massProperties;
-                }
-                double mass = 0.0, x = 0.0, y = 0.0, z = 0.0;
+                double mass = 0.0;
+                double[] weighted = new double[3];
+                double[,] tensor = new double[3, 3];
                 foreach (ComponentOccurrence occurrence in Occurrences)
                 {
                     MassProperties properties = occurrence.MassProperties;
+                    double[] center = { properties.CenterOfMass.X, properties.CenterOfMass.Y, properties.CenterOfMass.Z };
+                    double[,] own = Tensor(properties);
+                    Matrix rotation = occurrence.Transformation;
                     mass += properties.Mass;
-                    x += properties.Mass * properties.CenterOfMass.X;
-                    y += properties.Mass * properties.CenterOfMass.Y;
-                    z += properties.Mass * properties.CenterOfMass.Z;
+                    for (int i = 0; i < 3; i++)
+                    {
+                        weighted[i] += properties.Mass * center[i];
+                        for (int j = 0; j < 3; j++)
+                        {
+                            for (int k = 0; k < 9; k++)
+                            {
+                                tensor[i, j] += rotation.get_Cell(i + 1, k / 3 + 1) * own[k / 3, k % 3] * rotation.get_Cell(j + 1, k % 3 + 1);
+                            }
+                            tensor[i, j] += Shift(properties.Mass, center, i, j);
+                        }
+                    }
                 }
-                Point center = mass > 0.0 ? new Point(x / mass, y / mass, z / mass) : new Point(0.0, 0.0, 0.0);
-                return new MassProperties(mass, center, 0.0, 0.0, 0.0, 0.0, 0.0, 0.0);
+                double[] centerOfMass = new double[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    centerOfMass[i] = mass > 0.0 ? weighted[i] / mass : 0.0;
+                }
+                for (int i = 0; i < 9; i++)
+                {
+                    tensor[i / 3, i % 3] -= Shift(mass, centerOfMass, i / 3, i % 3);
+                }
+                return new MassProperties(mass, new Point(centerOfMass[0], centerOfMass[1], centerOfMass[2]), tensor[0, 0], tensor[1, 1], tensor[2, 2], tensor[0, 1], tensor[1, 2], tensor[0, 2]);
             }
+        }
+
+        /// <summary>The moments as a symmetric 3x3 tensor, the products off the diagonal.</summary>
+        private static double[,] Tensor(MassProperties _properties)
+        {
+            double ixx, iyy, izz, ixy, iyz, ixz;
+            _properties.XYZMomentsOfInertia(out ixx, out iyy, out izz, out ixy, out iyz, out ixz);
+            return new double[,] { { ixx, ixy, ixz }, { ixy, iyy, iyz }, { ixz, iyz, izz } };
+        }
+
+        /// <summary>Cell (_i, _j) of the tensor of _mass at _offset from the origin.</summary>
+        private static double Shift(double _mass, double[] _offset, int _i, int _j)
+        {
+            double squared = _i == _j ? _offset[0] * _offset[0] + _offset[1] * _offset[1] + _offset[2] * _offset[2] : 0.0;
+            return _mass * (squared - _offset[_i] * _offset[_j]);
         }
     }
 
@@ -112,13 +147,11 @@ namespace Inventor
 
     #region Occurrences
 
-    /// <summary>The occurrences of an assembly, 1-based.</summary>
+    /// <summary>The occurrences of an assembly, in the order added.</summary>
     public class ComponentOccurrences : IEnumerable<ComponentOccurrence>
     {
         private readonly List<ComponentOccurrence> m_items = new List<ComponentOccurrence>();
 
-        public int Count => m_items.Count;
-        public ComponentOccurrence this[int _index] => m_items[_index - 1];
         public IEnumerator<ComponentOccurrence> GetEnumerator() => m_items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => m_items.GetEnumerator();
 
@@ -268,13 +301,11 @@ namespace Inventor
         public Parameter Offset => m_parameter;
     }
 
-    /// <summary>The constraints of an assembly, 1-based.</summary>
+    /// <summary>The constraints of an assembly, in the order added.</summary>
     public class AssemblyConstraints : IEnumerable<AssemblyConstraint>
     {
         private readonly List<AssemblyConstraint> m_items = new List<AssemblyConstraint>();
 
-        public int Count => m_items.Count;
-        public AssemblyConstraint this[int _index] => m_items[_index - 1];
         public IEnumerator<AssemblyConstraint> GetEnumerator() => m_items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => m_items.GetEnumerator();
 

@@ -17,9 +17,9 @@ namespace Inventor
             Z = _z;
         }
 
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
     }
 
     /// <summary>A free vector; its methods change it in place or return a new vector.</summary>
@@ -420,7 +420,8 @@ namespace Inventor
         public CurveEvaluator Evaluator => new CurveEvaluator(_t => Shapes.Around(Center, Normal, Radius, _t, 0.0));
     }
 
-    /// <summary>A circular arc: t as for the circle, measured from the fixed radial direction.</summary>
+    /// <summary>A circular arc: t as for the circle, measured from the fixed radial direction;
+    /// t is the angle, so the start and sweep angles are not kept.</summary>
     public class Arc3d
     {
         public Arc3d(Point _center, UnitVector _normal, double _radius, double _startAngle, double _sweepAngle)
@@ -428,15 +429,11 @@ namespace Inventor
             Center = _center;
             Normal = _normal;
             Radius = _radius;
-            StartAngle = _startAngle;
-            SweepAngle = _sweepAngle;
         }
 
         public Point Center { get; }
         public UnitVector Normal { get; }
         public double Radius { get; }
-        public double StartAngle { get; }
-        public double SweepAngle { get; }
 
         public CurveEvaluator Evaluator => new CurveEvaluator(_t => Shapes.Around(Center, Normal, Radius, _t, 0.0));
     }

@@ -28,7 +28,6 @@ namespace Inventor
         internal readonly Dictionary<string, GraphicsDataSets> m_items = new Dictionary<string, GraphicsDataSets>();
 
         public GraphicsDataSets this[string _id] => Lookup.Find(m_items, _id);
-        public int Count => m_items.Count;
 
         public GraphicsDataSets Add(string _id)
         {
@@ -56,7 +55,7 @@ namespace Inventor
 
         public GraphicsColorSet CreateColorSet(int _id)
         {
-            GraphicsColorSet colorSet = new GraphicsColorSet(_id);
+            GraphicsColorSet colorSet = new GraphicsColorSet();
             m_sets.Add(_id, colorSet);
             return colorSet;
         }
@@ -74,13 +73,10 @@ namespace Inventor
     {
         private readonly List<byte[]> m_colors = new List<byte[]>();
 
-        internal GraphicsColorSet(int _id)
+        internal GraphicsColorSet()
         {
-            Id = _id;
         }
 
-        public int Id { get; }
-        public int Count => m_colors.Count;
         public void Add(int _index, byte _red, byte _green, byte _blue) => m_colors.Insert(_index - 1, new byte[] { _red, _green, _blue });
     }
 
@@ -97,7 +93,6 @@ namespace Inventor
         }
 
         public int Id { get; }
-        public int Count => m_points.Count;
         public Point this[int _index] => m_points[_index - 1];
         public void Add(int _index, Point _point) => m_points.Insert(_index - 1, _point);
         public void Delete() => m_owner.m_sets.Remove(Id);
@@ -113,7 +108,6 @@ namespace Inventor
         internal readonly Dictionary<string, ClientGraphics> m_items = new Dictionary<string, ClientGraphics>();
 
         public ClientGraphics this[string _id] => Lookup.Find(m_items, _id);
-        public int Count => m_items.Count;
 
         public ClientGraphics Add(string _id)
         {
@@ -148,16 +142,6 @@ namespace Inventor
             }
             GraphicsNode node = new GraphicsNode(this, _id);
             m_nodes.Add(node);
-            return node;
-        }
-
-        public GraphicsNode ItemById(int _id)
-        {
-            GraphicsNode node = m_nodes.Find(_node => _node.Id == _id);
-            if (node == null)
-            {
-                throw new ArgumentException("No node with the id " + _id + ".");
-            }
             return node;
         }
     }

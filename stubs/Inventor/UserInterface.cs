@@ -1,7 +1,6 @@
 // Stand-in for the CAD host's API (namespace Inventor): a plain in-memory model, not the host.
 // Commands (button definitions) and the ribbon that holds their controls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Inventor
@@ -16,8 +15,7 @@ namespace Inventor
     /// <summary>When a button shows its text.</summary>
     public enum ButtonDisplayEnum
     {
-        kAlwaysDisplayText,
-        kDisplayTextInLearningMode
+        kAlwaysDisplayText
     }
 
     #region Commands
@@ -37,13 +35,11 @@ namespace Inventor
     }
 
     /// <summary>The button definitions by internal name, in the order they were added.</summary>
-    public class ControlDefinitions : IEnumerable<ButtonDefinition>
+    public class ControlDefinitions
     {
         private readonly List<ButtonDefinition> m_items = new List<ButtonDefinition>();
 
         public int Count => m_items.Count;
-        public IEnumerator<ButtonDefinition> GetEnumerator() => m_items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => m_items.GetEnumerator();
 
         public ButtonDefinition this[string _internalName]
         {
@@ -64,7 +60,7 @@ namespace Inventor
             {
                 throw new ArgumentException("A control definition " + InternalName + " exists already.");
             }
-            ButtonDefinition definition = new ButtonDefinition(DisplayName, InternalName, ClientId, DescriptionText, ToolTipText, StandardIcon, LargeIcon, ButtonDisplay);
+            ButtonDefinition definition = new ButtonDefinition(InternalName);
             m_items.Add(definition);
             return definition;
         }
@@ -73,28 +69,14 @@ namespace Inventor
     /// <summary>A command button; Execute raises OnExecute as a click does.</summary>
     public class ButtonDefinition
     {
-        internal ButtonDefinition(string _displayName, string _internalName, object _clientId, string _descriptionText, string _toolTipText, object _standardIcon, object _largeIcon, ButtonDisplayEnum _buttonDisplay)
+        internal ButtonDefinition(string _internalName)
         {
-            DisplayName = _displayName;
             InternalName = _internalName;
-            ClientId = _clientId;
-            DescriptionText = _descriptionText;
-            ToolTipText = _toolTipText;
-            StandardIcon = _standardIcon;
-            LargeIcon = _largeIcon;
-            ButtonDisplay = _buttonDisplay;
         }
 
         public event ButtonDefinitionSink_OnExecuteEventHandler OnExecute;
 
-        public string DisplayName { get; }
         public string InternalName { get; }
-        public object ClientId { get; }
-        public string DescriptionText { get; }
-        public string ToolTipText { get; }
-        public object StandardIcon { get; }
-        public object LargeIcon { get; }
-        public ButtonDisplayEnum ButtonDisplay { get; }
         public void Execute() => OnExecute?.Invoke(new NameValueMap());
     }
 
@@ -108,13 +90,12 @@ namespace Inventor
         public Ribbons Ribbons { get; } = new Ribbons();
     }
 
-    /// <summary>The ribbons "Part" and "Assembly", by internal name.</summary>
+    /// <summary>The ribbons by internal name; "Assembly" exists.</summary>
     public class Ribbons
     {
         private readonly Dictionary<string, Ribbon> m_items = new Dictionary<string, Ribbon>
         {
-            { "Part", new Ribbon("Part") },
-            { "Assembly", new Ribbon("Assembly") }
+            { "Assembly", new Ribbon() }
         };
 
         public Ribbon this[string _internalName] => Lookup.Find(m_items, _internalName);
@@ -123,12 +104,10 @@ namespace Inventor
     /// <summary>A ribbon and its tabs.</summary>
     public class Ribbon
     {
-        internal Ribbon(string _internalName)
+        internal Ribbon()
         {
-            InternalName = _internalName;
         }
 
-        public string InternalName { get; }
         public RibbonTabs RibbonTabs { get; } = new RibbonTabs();
     }
 
@@ -137,7 +116,7 @@ namespace Inventor
     {
         private readonly Dictionary<string, RibbonTab> m_items = new Dictionary<string, RibbonTab>
         {
-            { "id_AddInsTab", new RibbonTab("id_AddInsTab") }
+            { "id_AddInsTab", new RibbonTab() }
         };
 
         public RibbonTab this[string _internalName] => Lookup.Find(m_items, _internalName);
@@ -146,12 +125,10 @@ namespace Inventor
     /// <summary>A ribbon tab and its panels.</summary>
     public class RibbonTab
     {
-        internal RibbonTab(string _internalName)
+        internal RibbonTab()
         {
-            InternalName = _internalName;
         }
 
-        public string InternalName { get; }
         public RibbonPanels RibbonPanels { get; } = new RibbonPanels();
     }
 
@@ -160,12 +137,11 @@ namespace Inventor
     {
         private readonly Dictionary<string, RibbonPanel> m_items = new Dictionary<string, RibbonPanel>();
 
-        public int Count => m_items.Count;
         public RibbonPanel this[string _internalName] => Lookup.Find(m_items, _internalName);
 
         public RibbonPanel Add(string DisplayName, string InternalName, string ClientId)
         {
-            RibbonPanel panel = new RibbonPanel(DisplayName, InternalName);
+            RibbonPanel panel = new RibbonPanel(DisplayName);
             m_items.Add(InternalName, panel);
             return panel;
         }
@@ -174,42 +150,24 @@ namespace Inventor
     /// <summary>A ribbon panel and its controls.</summary>
     public class RibbonPanel
     {
-        internal RibbonPanel(string _displayName, string _internalName)
+        internal RibbonPanel(string _displayName)
         {
             DisplayName = _displayName;
-            InternalName = _internalName;
         }
 
         public string DisplayName { get; }
-        public string InternalName { get; }
         public CommandControls CommandControls { get; } = new CommandControls();
     }
 
-    /// <summary>A panel's controls, 1-based.</summary>
+    /// <summary>A panel's controls; only their number is kept.</summary>
     public class CommandControls
     {
-        private readonly List<CommandControl> m_items = new List<CommandControl>();
+        public int Count { get; private set; }
 
-        public int Count => m_items.Count;
-        public CommandControl this[int _index] => m_items[_index - 1];
-
-        public CommandControl AddButton(ButtonDefinition _buttonDefinition, bool UseLargeIcon)
+        public void AddButton(ButtonDefinition _buttonDefinition, bool UseLargeIcon)
         {
-            CommandControl control = new CommandControl(_buttonDefinition);
-            m_items.Add(control);
-            return control;
+            Count++;
         }
-    }
-
-    /// <summary>A control showing a button definition.</summary>
-    public class CommandControl
-    {
-        internal CommandControl(ButtonDefinition _controlDefinition)
-        {
-            ControlDefinition = _controlDefinition;
-        }
-
-        public ButtonDefinition ControlDefinition { get; }
     }
 
     #endregion
