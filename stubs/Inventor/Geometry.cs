@@ -403,10 +403,11 @@ namespace Inventor
 
     #region Curves
 
-    /// <summary>A circle: t the angle from the fixed radial direction of Normal.</summary>
-    public class Circle
+    /// <summary>A circle or an arc of one: t the angle from the fixed radial direction of
+    /// Normal.</summary>
+    public abstract class CircularCurve
     {
-        public Circle(Point _center, UnitVector _normal, double _radius)
+        protected CircularCurve(Point _center, UnitVector _normal, double _radius)
         {
             Center = _center;
             Normal = _normal;
@@ -420,22 +421,21 @@ namespace Inventor
         public CurveEvaluator Evaluator => new CurveEvaluator(_t => Shapes.Around(Center, Normal, Radius, _t, 0.0));
     }
 
-    /// <summary>A circular arc: t as for the circle, measured from the fixed radial direction;
-    /// t is the angle, so the start and sweep angles are not kept.</summary>
-    public class Arc3d
+    /// <summary>A circle.</summary>
+    public class Circle : CircularCurve
     {
-        public Arc3d(Point _center, UnitVector _normal, double _radius, double _startAngle, double _sweepAngle)
+        public Circle(Point _center, UnitVector _normal, double _radius) : base(_center, _normal, _radius)
         {
-            Center = _center;
-            Normal = _normal;
-            Radius = _radius;
         }
+    }
 
-        public Point Center { get; }
-        public UnitVector Normal { get; }
-        public double Radius { get; }
-
-        public CurveEvaluator Evaluator => new CurveEvaluator(_t => Shapes.Around(Center, Normal, Radius, _t, 0.0));
+    /// <summary>A circular arc: t is the angle, as for the circle, so the start and sweep angles
+    /// are not kept. Not a Circle, so neither casts to the other.</summary>
+    public class Arc3d : CircularCurve
+    {
+        public Arc3d(Point _center, UnitVector _normal, double _radius, double _startAngle, double _sweepAngle) : base(_center, _normal, _radius)
+        {
+        }
     }
 
     /// <summary>A straight segment between two points.</summary>
