@@ -638,13 +638,13 @@ namespace INMotion2011Project
             {
                 _entity = (WorkPoint)m_constraint.EntityOne;
                 _markerTransformationf = GetWorkPointMarkerTransformationF(_entity.Point, 
-                    m_occurrenceClass1.Occurrence);
+                    m_occurrenceClass1 == null ? null : m_occurrenceClass1.Occurrence);
             }
             else
             {
                 _entity = (WorkPoint)m_constraint.EntityTwo;
                 _markerTransformationf = GetWorkPointMarkerTransformationF(_entity.Point,
-                    m_occurrenceClass2.Occurrence);
+                    m_occurrenceClass2 == null ? null : m_occurrenceClass2.Occurrence);
             }
             return _markerTransformationf;
         }
@@ -869,8 +869,7 @@ namespace INMotion2011Project
 
         /// <summary>
         /// A work point has no orientation, so the occurrence rotation is kept and only the
-        /// translation is replaced by the point. With no occurrence, the identity matrix is
-        /// returned and the point is ignored.
+        /// translation is replaced by the point. With no occurrence, the rotation is the identity.
         /// </summary>
         private Matrix GetWorkPointMarkerTransformationF(Point point,ComponentOccurrence occurrence)
         {
@@ -887,9 +886,9 @@ namespace INMotion2011Project
             else
             {
                 translationMatrix = occurrence.Transformation;
-                // SetTranslation changes the matrix returned by occurrence.Transformation.
-                translationMatrix.SetTranslation(translationVector,false);
             }
+            // SetTranslation changes the matrix returned by occurrence.Transformation.
+            translationMatrix.SetTranslation(translationVector,false);
 
             return translationMatrix;
         }
@@ -1126,13 +1125,13 @@ namespace INMotion2011Project
                 CSMCurveMarker aCurveMarkerI = (CSMCurveMarker)m_occurrenceClass1.CADSMPart.AddCurveMarker();
                 aCurveMarkerI.MFf = aJointMarker1.MFf;
                 Face _entity1 = (Face)m_constraint.EntityOne;
-                double[] pointsI = GetCurveMarkerPointsArray((Cylinder)_entity1.Geometry);
+                double[] pointsI = GetCurveMarkerPointsArray((Cylinder)_entity1.Geometry, m_occurrenceClass1.Occurrence);
                 aCurveMarkerI.rFpointsF = pointsI;
 
                 CSMCurveMarker aCurveMarkerJ = (CSMCurveMarker)m_occurrenceClass2.CADSMPart.AddCurveMarker();
                 aCurveMarkerJ.MFf = aJointMarker2.MFf;
                 Face _entity2 = (Face)m_constraint.EntityTwo;
-                double[] pointsJ = GetCurveMarkerPointsArray((Cylinder)_entity2.Geometry);
+                double[] pointsJ = GetCurveMarkerPointsArray((Cylinder)_entity2.Geometry, m_occurrenceClass2.Occurrence);
 
                 aCurveMarkerJ.rFpointsF = pointsJ;
 
@@ -1148,9 +1147,10 @@ namespace INMotion2011Project
 
         /// <summary>
         /// Samples 16 points evenly around the cylinder at axial parameter 0, stepping pi/8 apart,
-        /// packed as x,y,z triples into 48 values in centimetres of model space.
+        /// packed as x,y,z triples into 48 values in metres of the occurrence's part space, where
+        /// the curve markers are.
         /// </summary>
-        private double[] GetCurveMarkerPointsArray(Cylinder entity)
+        private double[] GetCurveMarkerPointsArray(Cylinder entity, ComponentOccurrence occurrence)
         {
             double[] pointsFarray = new double[48];
             double[] _entity_ParamPointsIAC = new double[2];
@@ -1167,9 +1167,12 @@ namespace INMotion2011Project
                 double[] _entity_ParamPointInWCS = { 0.0, 0.0, 0.0 };
                 _entity_SurfaceEvaluator.GetPointAtParam(ref _entity_ParamPointsIAC, ref _entity_ParamPointInWCS);
 
-                pointsFarray[3 * i] = _entity_ParamPointInWCS[0];
-                pointsFarray[3 * i + 1] = _entity_ParamPointInWCS[1];
-                pointsFarray[3 * i + 2] = _entity_ParamPointInWCS[2];
+                Matrix pointTransformationf = GetWorkPointMarkerTransformationF(m_OTG.CreatePoint(_entity_ParamPointInWCS[0], _entity_ParamPointInWCS[1], _entity_ParamPointInWCS[2]), null);
+                GetCommonEntityTransformationf(ref pointTransformationf, occurrence);
+
+                pointsFarray[3 * i] = pointTransformationf.Translation.X * 0.01;
+                pointsFarray[3 * i + 1] = pointTransformationf.Translation.Y * 0.01;
+                pointsFarray[3 * i + 2] = pointTransformationf.Translation.Z * 0.01;
             }
 
             return pointsFarray;

@@ -183,9 +183,15 @@ namespace INMotion2011Project
             m_splashForm = new SplashScreenCmdDlg();
             m_splashForm.ShowInTaskbar = false;
             // Runs on its own thread. ShowDialog blocks that thread until the form closes or the
-            // thread is aborted.
-            m_splashForm.ShowDialog(InventorButton.WindowsWrapperForForm);
-            m_splashForm.Dispose();
+            // thread is aborted; either way the form is disposed.
+            try
+            {
+                m_splashForm.ShowDialog(InventorButton.WindowsWrapperForForm);
+            }
+            finally
+            {
+                m_splashForm.Dispose();
+            }
         }
         public static void SplashFormClose()
         {

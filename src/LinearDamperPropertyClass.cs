@@ -42,7 +42,7 @@ namespace INMotion2011Project
             switch (ValueUnitIndex)
             {
                 case 1:
-                    result = result * 0.005710147; // multiply in by 0.005710147 to get it in N*s/m
+                    result = result * 175.1268; // multiply lbf*s/in by 175.1268 to get it in N*s/m
                     break;
                 case 2:
                     result = result * 175.1268; // multiply lbf*s/in by 175.1268 to get it into N*s/m

@@ -53,8 +53,8 @@ namespace INMotion2011Project
             switch (ValueUnitIndex)
             {
                 case 1:
-                    //Imperial
-                    valueInSI *= 0.005710147;
+                    //Imperial, lbf/in to N/m
+                    valueInSI *= 175.1268;
                     break;
                 case 2:
                     //Metric

@@ -29,10 +29,10 @@ namespace INMotion2011Project.Tests
                 Assert.Equal(new[] { "Base:1", "Arm:1", "Joints" }, top.BrowserNodes.Select(child => child.BrowserNodeDefinition.Label));
                 Assert.Equal(jointsNode.BrowserNodes, session.ConstraintClassList.Select(joint => joint.BrowserNode));
 
-                // Each Markers node: the origin marker, then one per joint; Mate:11's first entity is
-                // the assembly's own, with no occurrence and no node.
+                // Each Markers node: the origin marker, then one per joint; the first entities of
+                // Mate:11 and Mate:13 are the assembly's own, with no occurrence and no node.
                 string[] names = session.ConstraintClassList.Select(joint => joint.JointName).ToArray();
-                Assert.Equal(new[] { "Origin Marker" }.Concat(names.Where(name => name != "Mate:11").Select(name => name + ":MarkerI")), MarkerLabels(session.OccurrenceClassList[0]));
+                Assert.Equal(new[] { "Origin Marker" }.Concat(names.Where(name => name != "Mate:11" && name != "Mate:13").Select(name => name + ":MarkerI")), MarkerLabels(session.OccurrenceClassList[0]));
                 Assert.Equal(new[] { "Origin Marker" }.Concat(names.Select(name => name + ":MarkerJ")), MarkerLabels(session.OccurrenceClassList[1]));
                 ConstraintClass onAssembly = Joint(session, "Mate:11");
                 Assert.Equal(new object[3], new object[] { onAssembly.OccurrenceClass1, onAssembly.Entity1MarkerClass.Occurrence, onAssembly.Entity1MarkerClass.BrowserNode });
@@ -129,10 +129,16 @@ namespace INMotion2011Project.Tests
                     "Angle:1 Angle Plane Plane: Angle I Arm:1/J 0.5236",
                     "Tangent:1 Tangent Cyl Cyl: CVCV Base:1/Curve1 Arm:1/Curve1",
                     "Mate:11 Planar Workplane Plane: Planar I Arm:1/J 0.02",
-                    "Mate:12 Cylindrical Cyl Workaxis: Cylindrical I Arm:1/J"
+                    "Mate:12 Cylindrical Cyl Workaxis: Cylindrical I Arm:1/J",
+                    "Mate:13 Spherical Workpoint Sph: Spherical I Arm:1/J"
                 }, session.ConstraintClassList.Select(Describe));
 
                 Assert.Equal("0 1 0 0.01 0 0 -1 0.02 -1 0 0 0.02 0 0 0 1", Values(Joint(session, "Mate:1").Entity2MarkerClass.CADSMMarker.MFf));
+                Assert.Equal("1 0 0 0 0 1 0 0 0 0 1 0.05 0 0 0 1", Values(Joint(session, "Mate:13").Entity1MarkerClass.CADSMMarker.MFf));
+
+                // Tangent:1's curve on the arm: a 1 cm circle about the part's z axis, 5 cm along it.
+                double[] points = (double[])occurrences[1].CADSMPart.CurveMarkers.Single().rFpointsF;
+                Assert.All(Enumerable.Range(0, 16), i => Assert.Equal("0.01 0.05", Values(Math.Sqrt(points[3 * i] * points[3 * i] + points[3 * i + 1] * points[3 * i + 1]), points[3 * i + 2])));
             }
         }
 
@@ -255,7 +261,8 @@ namespace INMotion2011Project.Tests
         }
 
         /// <summary>
-        /// Issue 8's slips gave 1 lbf as 0.224808 N, 1 kN as 10000 N, 25 mm as 2.5E-05 m.
+        /// Issue 8's slips gave 1 lbf as 0.224808 N, 1 kN as 10000 N, 25 mm as 2.5E-05 m; 1 lbf/in
+        /// and 1 lbf*s/in were once 0.005710147.
         /// </summary>
         [Theory]
         [InlineData("Force", 2.5, 0, "2.5")]
@@ -265,7 +272,9 @@ namespace INMotion2011Project.Tests
         [InlineData("Torque", 1d, 1, "0.112984829")]
         [InlineData("Torque", 1e7, 2, "1")]
         [InlineData("LinearSpring", 200d, 0, "200*(rIJKi(self, I, 3) - 0.025)")]
+        [InlineData("LinearSpring", 1d, 1, "175.127*(rIJKi(self, I, 3) - 0.025)")]
         [InlineData("LinearDamper", 2d, 0, "2*vIJKi(self, I, 3)")]
+        [InlineData("LinearDamper", 1d, 1, "175.127*vIJKi(self, I, 3)")]
         [InlineData("LinearDamper", 1d, 2, "175.127*vIJKi(self, I, 3)")]
         [InlineData("RotarySpring", 2d, 0, "2*thetaIJKi(self, I, 3)")]
         [InlineData("RotarySpring", 1d, 1, "57.2958*thetaIJKi(self, I, 3)")]
@@ -349,7 +358,8 @@ namespace INMotion2011Project.Tests
         /// <summary>
         /// A grounded base; an arm, its part axes x, y, z along the assembly's y, z, x, 10 cm along
         /// x, mass centre (1, 2, 3) cm in part space; a constraint of each kind between them
-        /// (assembly space, cm). Mate:11 is on a work plane of the assembly.
+        /// (assembly space, cm). Mate:11 and Mate:13 are on a work plane and a work point of the
+        /// assembly.
         /// </summary>
         private static AssemblyDocument CreateAssembly()
         {
@@ -391,6 +401,7 @@ namespace INMotion2011Project.Tests
             mate("Mate:10", baseCircle, armCircle);
             constraints.Add(new MateConstraint("Mate:11", new WorkPlane(new Plane(P(0, 0, 0), U(0, 0, 1))), null, armPlane, a, none));
             mate("Mate:12", baseCylinder, new WorkAxis(new Line(P(10, 0, 0), U(1, 0, 0))));
+            constraints.Add(new MateConstraint("Mate:13", new WorkPoint(P(0, 0, 5)), null, armSphere, a, none));
             return document;
         }
 
