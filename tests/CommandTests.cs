@@ -8,8 +8,8 @@ using Xunit;
 namespace INMotion2011Project.Tests
 {
     /// <summary>
-    /// Jobs 3 to 7 and 11 to 13: the joint, marker and About commands, each clicked through its
-    /// button with a node of the add-in's browser pane selected, and its dialog answered.
+    /// The joint, marker and About commands, each clicked through its button with a node of the
+    /// add-in's browser pane selected, and its dialog answered.
     /// </summary>
     public class CommandTests
     {

@@ -11,9 +11,8 @@ using Xunit;
 namespace INMotion2011Project.Tests
 {
     /// <summary>
-    /// Jobs 14 to 18 and the session of issue 4: the session and engine model of a small assembly
-    /// with a constraint of each kind, and the rules of the data properties, motions, plot set-ups
-    /// and button helpers. Numbers are compared to six digits.
+    /// The session and engine model of a small assembly with a constraint of each kind, and the
+    /// rules of the data properties, motions, plot set-ups and button helpers. Numbers are compared to six digits.
     /// </summary>
     public class ModelTests
     {
@@ -261,8 +260,8 @@ namespace INMotion2011Project.Tests
         }
 
         /// <summary>
-        /// Issue 8's slips gave 1 lbf as 0.224808 N, 1 kN as 10000 N, 25 mm as 2.5E-05 m; 1 lbf/in
-        /// and 1 lbf*s/in were once 0.005710147.
+        /// Wrong factors once gave 1 lbf as 0.224808 N, 1 kN as 10000 N, 25 mm as 2.5E-05 m; 1
+        /// lbf/in and 1 lbf*s/in were once 0.005710147.
         /// </summary>
         [Theory]
         [InlineData("Force", 2.5, 0, "2.5")]

@@ -8,8 +8,8 @@ using Xunit;
 namespace INMotion2011Project.Tests
 {
     /// <summary>
-    /// Jobs 8, 9 and 10: the simulation deck and its run, the playback deck, and the previous
-    /// input state, each through its button on the example's crank and slider.
+    /// The simulation deck and its run, the playback deck, and the previous input state, each
+    /// through its button on the example's crank and slider.
     /// </summary>
     public class SimulationTests
     {

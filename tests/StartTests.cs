@@ -6,7 +6,7 @@ using Xunit;
 namespace INMotion2011Project.Tests
 {
     /// <summary>
-    /// Jobs 1 and 2: the load through the licence gate, the set-up behind it, and Deactivate.
+    /// The load through the licence gate, the set-up behind it, and Deactivate.
     /// </summary>
     public class StartTests
     {
