@@ -1184,19 +1184,18 @@ namespace INMotion2011Project
 
         private void AddRotationToJoint(CSMRevoluteJoint aJoint)
         {        
-            double _rotateDegX = GetAngleXForConstraintMarkers();
+            double _rotateRadX = GetAngleXForConstraintMarkers();
 
             CSMRotationalMotion aRotationalMotion = null;
 
             if (m_rotationClass.OscillationBool == false)
             {
-                double _degreesPerSec = m_rotationClass.GetConstantRotationRadiansPerSec();
+                double _radiansPerSec = m_rotationClass.GetConstantRotationRadiansPerSec();
 
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
                 // The expression is the rate times time plus the starting angle, e.g. "6.28*time
-                // +0.5". The name _degreesPerSec holds a value from
-                // GetConstantRotationRadiansPerSec.
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_degreesPerSec) + "*time +" + InventorButton.GetValidString(_rotateDegX));
+                // +0.5".
+                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_radiansPerSec) + "*time +" + InventorButton.GetValidString(_rotateRadX));
             }
             else
             {
@@ -1207,7 +1206,7 @@ namespace INMotion2011Project
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
                 // The oscillating form is amplitude*sin(2*pi*f*time - offset) + starting angle, so
                 // with zero amplitude the joint holds at the assembled angle.
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateDegX));
+                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateRadX));
             }
             this.aRotationalMotion = aRotationalMotion;
 
@@ -1273,16 +1272,16 @@ namespace INMotion2011Project
 
         private void AddRotationToJoint(CSMCylindricalJoint aJoint)
         {
-            double _rotateDegX = GetAngleXForConstraintMarkers();
+            double _rotateRadX = GetAngleXForConstraintMarkers();
 
             CSMRotationalMotion aRotationalMotion = null;
 
             if (m_rotationClass.OscillationBool == false)
             {                
-                double _degreesPerSec = m_rotationClass.GetConstantRotationRadiansPerSec();
+                double _radiansPerSec = m_rotationClass.GetConstantRotationRadiansPerSec();
 
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_degreesPerSec) + "*time +" + InventorButton.GetValidString(_rotateDegX));
+                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_radiansPerSec) + "*time +" + InventorButton.GetValidString(_rotateRadX));
 
                
             }
@@ -1293,7 +1292,7 @@ namespace INMotion2011Project
                 double _offset = m_rotationClass.GetOffsetRadians();
 
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateDegX));
+                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateRadX));
             }
 
             this.aRotationalMotion = aRotationalMotion;
@@ -1438,7 +1437,7 @@ namespace INMotion2011Project
             aAllowZRotation.Name = string.Concat(m_constraint.Name + " (AllowZRotation)");
         }
 
-        public double GetDistanceZForConstraintMarkers00()
+        public double GetWorldDistanceZForConstraintMarkers()
         {
             Matrix _jointFForMarker1 = GetEntityTransformationFFromIdentifier(m_jointIdentifier1, 1);
             Matrix _jointFForMarker2 = GetEntityTransformationFFromIdentifier(m_jointIdentifier2, 2);
@@ -1678,7 +1677,7 @@ namespace INMotion2011Project
         /// <summary>
         /// Copies all 16 cells so that later in-place edits leave the input untouched.
         /// </summary>
-        private Matrix ShallowCopyTransformation(Matrix _input)
+        private Matrix CopyTransformation(Matrix _input)
         {
             Matrix _output = m_OTG.CreateMatrix();
             

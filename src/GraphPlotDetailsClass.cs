@@ -170,24 +170,24 @@ namespace INMotion2011Project
 
         public string GetComponentText()
         {
-            string compent = "";
+            string component = "";
             switch (m_component)
             { 
                 case 0:
-                    compent = "X";
+                    component = "X";
                     break;
                 case 1:
-                    compent = "Y";
+                    component = "Y";
                     break;
                 case 2:
-                    compent = "Z";
+                    component = "Z";
                     break;
                 case 3:
-                    compent = "Magnitude";
+                    component = "Magnitude";
                     break;
             }
 
-            return compent;
+            return component;
         }
 
         /// <summary>

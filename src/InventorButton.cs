@@ -91,7 +91,7 @@ namespace INMotion2011Project
         {
             get { return m_motionSessionClass; }
         }
-        public static void InstantiateMotionClassList()
+        public static void InstantiateMotionSessionClassList()
         {
             m_motionSessionClassList = new List<MotionSessionClass>();
         }
@@ -129,24 +129,24 @@ namespace INMotion2011Project
             }
             m_motionSessionClassList.Remove(_motionSessionClass);
         }
-        protected void ShowCommandDialog(Form m_cmdDlg)
+        protected void ShowCommandDialog(Form _cmdDlg)
         {
-            if (m_cmdDlg != null)
+            if (_cmdDlg != null)
             {
-                m_cmdDlg.Activate();
-                m_cmdDlg.ShowInTaskbar = false;
+                _cmdDlg.Activate();
+                _cmdDlg.ShowInTaskbar = false;
                 
-                m_cmdDlg.Show(m_windowsWrapperForForm);
+                _cmdDlg.Show(m_windowsWrapperForForm);
             }
         }
-        protected void ShowCommandDialogModal(Form m_cmdDlg)
+        protected void ShowCommandDialogModal(Form _cmdDlg)
         {
-            if (m_cmdDlg != null)
+            if (_cmdDlg != null)
             {
-                m_cmdDlg.Activate();
-                m_cmdDlg.ShowInTaskbar = false;
+                _cmdDlg.Activate();
+                _cmdDlg.ShowInTaskbar = false;
 
-                m_cmdDlg.ShowDialog(m_windowsWrapperForForm);
+                _cmdDlg.ShowDialog(m_windowsWrapperForForm);
             }
         }
         /// <summary>

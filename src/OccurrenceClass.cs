@@ -352,7 +352,7 @@ namespace INMotion2011Project
         public void AddOriginMarkerClass(BrowserNode _browserNode)
         {
             Matrix matrix = m_OTG.CreateMatrix();
-            int index = GetLastIndexOfMarkerClassList();
+            int index = GetNextIndexOfMarkerClassList();
 
             m_originMarkerClass = new MarkerClass(index, m_occurrence, _browserNode, true, false, InventorButton.InventorApplication, matrix);
             m_markerClassList.Add(m_originMarkerClass);
@@ -363,7 +363,7 @@ namespace INMotion2011Project
         //---------------------------------------------------------------------
         public MarkerClass AddMarkerClass(BrowserNode _browserNode, Matrix _transformationf, bool _isDefaultMarker)
         {
-            int index = GetLastIndexOfMarkerClassList();
+            int index = GetNextIndexOfMarkerClassList();
             MarkerClass aMarkerClass = new MarkerClass(index, m_occurrence, _browserNode, _isDefaultMarker, false, InventorButton.InventorApplication, _transformationf);
             m_markerClassList.Add(aMarkerClass);
             return aMarkerClass;
@@ -392,9 +392,9 @@ namespace INMotion2011Project
         }
 
         //---------------------------------------------------------------------
-        // Get Latest Index Marker Class in MarkerClassList
+        // Get Next Index Marker Class in MarkerClassList
         //---------------------------------------------------------------------
-        public int GetLastIndexOfMarkerClassList()
+        public int GetNextIndexOfMarkerClassList()
         {
             // This returns one more than the Index of the last marker, not the count. Indices stay
             // unique after removals from the middle, but can reuse a number if the last marker was

@@ -13,7 +13,7 @@ namespace INMotion2011Project
     public class ShowPlaybackDeckButton : InventorButton
     {
         private PlaybackDeckCmdDlg m_cmdDlg;
-        private System.Timers.Timer tmrTimersTimer;
+        private System.Timers.Timer m_playbackTimer;
         private int m_currentFrameNo;
         private TransientGeometry m_OTG;
 
@@ -91,13 +91,13 @@ namespace INMotion2011Project
                     // first frame.
                     m_OTG = m_inventorApplication.TransientGeometry;
                     m_currentFrameNo = 0;
-                    if (tmrTimersTimer != null)
+                    if (m_playbackTimer != null)
                     {
-                        tmrTimersTimer.Dispose();
+                        m_playbackTimer.Dispose();
                     }
-                    tmrTimersTimer = new System.Timers.Timer(m_motionSessionClass.SimulationSettingsClass.FrameInterval * 1000);
-                    tmrTimersTimer.Elapsed += tmrTimersTimer_Elapsed;
-                    tmrTimersTimer.Start();
+                    m_playbackTimer = new System.Timers.Timer(m_motionSessionClass.SimulationSettingsClass.FrameInterval * 1000);
+                    m_playbackTimer.Elapsed += PlaybackTimer_Elapsed;
+                    m_playbackTimer.Start();
                 }
                 else
                 {
@@ -119,7 +119,7 @@ namespace INMotion2011Project
         /// m_currentFrameNo, which must be reset before the timer restarts or playback ends at
         /// once.
         /// </summary>
-        void tmrTimersTimer_Elapsed(object sender, ElapsedEventArgs e)
+        void PlaybackTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (m_currentFrameNo < m_motionSessionClass.SimulationFrameClassList.Count)
             {
@@ -128,7 +128,7 @@ namespace INMotion2011Project
             }
             else
             {
-                tmrTimersTimer.Stop();                
+                m_playbackTimer.Stop();                
             }
         }
 

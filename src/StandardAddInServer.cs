@@ -68,7 +68,7 @@ namespace INMotion2011Project
             InventorButton.SplashFormStart();
             try
             {
-                InventorButton.InstantiateMotionClassList();
+                InventorButton.InstantiateMotionSessionClassList();
 
                 string clientId = InventorButton.ClientId;
                 Icon standardIcon = Resources.StandardIcon;
