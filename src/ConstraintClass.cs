@@ -328,8 +328,6 @@ namespace INMotion2011Project
 
         #endregion End Properties
 
-        double m_PI = 3.141592653589793;
-
         public ConstraintClass(int _index, AssemblyConstraint _constraint,OccurrenceClass _occurrenceClass1,OccurrenceClass _occurrenceClass2,BrowserNode _browserNode,BrowserNode _browserNode2,string _jointName,string _jointType,string _jointIdentifier1,string _jointIdentifier2,string _offset,double _offsetValue)
         {
             m_index = _index;
@@ -1244,14 +1242,14 @@ namespace INMotion2011Project
                 // With aligned Z axes, an X1-to-Y2 angle of pi/2 or more keeps the X angle as it
                 // is; otherwise the rotation is the other way and the angle is negated. For
                 // example, XX = 0.3 and XY = 1.87 gives 0.3, while XY = 1.27 gives -0.3.
-                if (angleXYf >= m_PI / 2) { angleX = angleXXf; }
+                if (angleXYf >= Math.PI / 2) { angleX = angleXXf; }
                 else {angleX = -angleXXf;}
             }
             else
             {
                 // With flipped Z axes the half-range test is mirrored: an X1-to-Y2 angle below
                 // pi/2 keeps the X angle.
-                if (angleXYf >= 0 && angleXYf < m_PI / 2) { angleX = angleXXf; }
+                if (angleXYf >= 0 && angleXYf < Math.PI / 2) { angleX = angleXXf; }
                 else { angleX = -angleXXf; }
             }
             return angleX;
@@ -1670,7 +1668,7 @@ namespace INMotion2011Project
 
         private double ConvertRadiansToDegrees(double _radians)
         {
-            double convertDegrees = _radians * (180 / m_PI);
+            double convertDegrees = _radians * (180 / Math.PI);
             return convertDegrees;
         }
 
