@@ -11,7 +11,7 @@ namespace INMotion2011Project
 
         }
 
-        public GraphPlotDetailsClass GetGraphPlotDetailsClass()
+        new public GraphPlotDetailsClass GetGraphPlotDetailsClass()
         {
             return base.GetGraphPlotDetailsClass(); 
         }
