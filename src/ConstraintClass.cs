@@ -725,9 +725,9 @@ namespace INMotion2011Project
 
             _entity_SurfaceEvaluator.GetPointAtParam(ref _entity_ParamPointsIAC, ref _entity_ParamPointInWCS);
 
-            double tempPointX = (double)(_entity_ParamPointInWCS.GetValue(0)) - _entity_MainPoint.X;
-            double tempPointY = (double)(_entity_ParamPointInWCS.GetValue(1)) - _entity_MainPoint.Y;
-            double tempPointZ = (double)(_entity_ParamPointInWCS.GetValue(2)) - _entity_MainPoint.Z;
+            double tempPointX = _entity_ParamPointInWCS[0] - _entity_MainPoint.X;
+            double tempPointY = _entity_ParamPointInWCS[1] - _entity_MainPoint.Y;
+            double tempPointZ = _entity_ParamPointInWCS[2] - _entity_MainPoint.Z;
 
             Vector tempVectorX = m_OTG.CreateVector(tempPointX, tempPointY, tempPointZ);
             tempVectorX.Normalize();
@@ -739,9 +739,9 @@ namespace INMotion2011Project
 
             _entity_SurfaceEvaluator.GetPointAtParam(ref _entity_ParamPointsIAC2, ref _entity_ParamInWCS2);
 
-            double tempPointX2 = (double)(_entity_ParamInWCS2.GetValue(0)) - _entity_MainPoint.X;
-            double tempPointY2 = (double)(_entity_ParamInWCS2.GetValue(1)) - _entity_MainPoint.Y;
-            double tempPointZ2 = (double)(_entity_ParamInWCS2.GetValue(2)) - _entity_MainPoint.Z;
+            double tempPointX2 = _entity_ParamInWCS2[0] - _entity_MainPoint.X;
+            double tempPointY2 = _entity_ParamInWCS2[1] - _entity_MainPoint.Y;
+            double tempPointZ2 = _entity_ParamInWCS2[2] - _entity_MainPoint.Z;
 
             Vector tempVectorZ = m_OTG.CreateVector(tempPointX2, tempPointY2, tempPointZ2);
             tempVectorZ.Normalize();
@@ -768,9 +768,9 @@ namespace INMotion2011Project
 
             _entity_CurveEvaluator.GetPointAtParam(ref _entity_ParamPointsIAC, ref _entity_ParamPointInWCS);
 
-            double tempPointX = (double)(_entity_ParamPointInWCS.GetValue(0)) - _entity_MainPoint.X; ;
-            double tempPointY = (double)(_entity_ParamPointInWCS.GetValue(1)) - _entity_MainPoint.Y; ;
-            double tempPointZ = (double)(_entity_ParamPointInWCS.GetValue(2)) - _entity_MainPoint.Z; ;
+            double tempPointX = _entity_ParamPointInWCS[0] - _entity_MainPoint.X;
+            double tempPointY = _entity_ParamPointInWCS[1] - _entity_MainPoint.Y;
+            double tempPointZ = _entity_ParamPointInWCS[2] - _entity_MainPoint.Z;
 
             Vector tempVectorX = m_OTG.CreateVector(tempPointX, tempPointY, tempPointZ);
             tempVectorX.Normalize();
@@ -796,9 +796,9 @@ namespace INMotion2011Project
 
             _entity_CurveEvaluator.GetPointAtParam(ref _entity_ParamPointsIAC, ref _entity_ParamPointInWCS);
 
-            double tempPointX = (double)(_entity_ParamPointInWCS.GetValue(0)) - _entity_MainPoint.X; ;
-            double tempPointY = (double)(_entity_ParamPointInWCS.GetValue(1)) - _entity_MainPoint.Y; ;
-            double tempPointZ = (double)(_entity_ParamPointInWCS.GetValue(2)) - _entity_MainPoint.Z; ;
+            double tempPointX = _entity_ParamPointInWCS[0] - _entity_MainPoint.X;
+            double tempPointY = _entity_ParamPointInWCS[1] - _entity_MainPoint.Y;
+            double tempPointZ = _entity_ParamPointInWCS[2] - _entity_MainPoint.Z;
 
             Vector tempVectorX = m_OTG.CreateVector(tempPointX, tempPointY, tempPointZ);
             tempVectorX.Normalize();
@@ -819,9 +819,9 @@ namespace INMotion2011Project
             double[] paramPointsIAC = { 0.0 };
             double[] paramPointsInWCS = { 0.0, 0.0, 0.0 };
             EdgeEvaluator.GetPointAtParam(ref paramPointsIAC, ref paramPointsInWCS);
-            Point _entity_MainPoint = m_OTG.CreatePoint((double)paramPointsInWCS.GetValue(0),
-                (double)paramPointsInWCS.GetValue(1),
-                (double)paramPointsInWCS.GetValue(2));
+            Point _entity_MainPoint = m_OTG.CreatePoint(paramPointsInWCS[0],
+                paramPointsInWCS[1],
+                paramPointsInWCS[2]);
 
             // For a linear edge, parameter 0 to 1 spans the direction used for Z. This depends on
             // the evaluator's parameter range for that edge.
@@ -829,9 +829,9 @@ namespace INMotion2011Project
             double[] _entity_ParamPointInWCS = { 0.0, 0.0, 0.0 };
             EdgeEvaluator.GetPointAtParam(ref _entity_ParamPointsIAC, ref _entity_ParamPointInWCS);
 
-            double tempPointX = ((double)_entity_ParamPointInWCS.GetValue(0) - (double)paramPointsInWCS.GetValue(0));
-            double tempPointY = ((double)_entity_ParamPointInWCS.GetValue(1) - (double)paramPointsInWCS.GetValue(1));
-            double tempPointZ = ((double)_entity_ParamPointInWCS.GetValue(2) - (double)paramPointsInWCS.GetValue(2));
+            double tempPointX = _entity_ParamPointInWCS[0] - paramPointsInWCS[0];
+            double tempPointY = _entity_ParamPointInWCS[1] - paramPointsInWCS[1];
+            double tempPointZ = _entity_ParamPointInWCS[2] - paramPointsInWCS[2];
 
             Vector tempVectorZ = m_OTG.CreateVector(tempPointX, tempPointY, tempPointZ);
             tempVectorZ.Normalize();
@@ -872,9 +872,9 @@ namespace INMotion2011Project
         private Matrix GetWorkPointMarkerTransformationF(Point point,ComponentOccurrence occurrence)
         {
             
-            Vector translationVector = m_OTG.CreateVector((point).X,
-               (point).Y,
-               (point).Z);
+            Vector translationVector = m_OTG.CreateVector(point.X,
+               point.Y,
+               point.Z);
             Matrix translationMatrix;
            
             if (occurrence == null)
@@ -1193,7 +1193,7 @@ namespace INMotion2011Project
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
                 // The expression is the rate times time plus the starting angle, e.g. "6.28*time
                 // +0.5".
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_radiansPerSec) + "*time +" + InventorButton.GetValidString(_rotateRadX));
+                aRotationalMotion.Rotation = InventorButton.GetValidString(_radiansPerSec) + "*time +" + InventorButton.GetValidString(_rotateRadX);
             }
             else
             {
@@ -1204,7 +1204,7 @@ namespace INMotion2011Project
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
                 // The oscillating form is amplitude*sin(2*pi*f*time - offset) + starting angle, so
                 // with zero amplitude the joint holds at the assembled angle.
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateRadX));
+                aRotationalMotion.Rotation = InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateRadX);
             }
             this.aRotationalMotion = aRotationalMotion;
 
@@ -1279,7 +1279,7 @@ namespace INMotion2011Project
                 double _radiansPerSec = m_rotationClass.GetConstantRotationRadiansPerSec();
 
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_radiansPerSec) + "*time +" + InventorButton.GetValidString(_rotateRadX));
+                aRotationalMotion.Rotation = InventorButton.GetValidString(_radiansPerSec) + "*time +" + InventorButton.GetValidString(_rotateRadX);
 
                
             }
@@ -1290,7 +1290,7 @@ namespace INMotion2011Project
                 double _offset = m_rotationClass.GetOffsetRadians();
 
                 aRotationalMotion = (CSMRotationalMotion)aJoint.AddRotation();
-                aRotationalMotion.Rotation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateRadX));
+                aRotationalMotion.Rotation = InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + InventorButton.GetValidString(_frequency) + "*time-" + InventorButton.GetValidString(_offset) + ") +" + InventorButton.GetValidString(_rotateRadX);
             }
 
             this.aRotationalMotion = aRotationalMotion;
@@ -1310,7 +1310,7 @@ namespace INMotion2011Project
                 aTranslationalMotion = (CSMTranslationalMotion)aJoint.AddTranslation();
                 // Translation adds the current Z separation of the markers, in metres, so that
                 // driven motion starts from the assembled gap.
-                string _translation = string.Concat(   InventorButton.GetValidString(_speedInSI) + "*time +" + InventorButton.GetValidString(zDist));
+                string _translation = InventorButton.GetValidString(_speedInSI) + "*time +" + InventorButton.GetValidString(zDist);
 
                 aTranslationalMotion.Translation = _translation;
             }
@@ -1323,10 +1323,10 @@ namespace INMotion2011Project
                 double _offset = m_translationClass.GetOffsetRadians();
 
                 aTranslationalMotion = (CSMTranslationalMotion)aJoint.AddTranslation();
-                aTranslationalMotion.Translation = string.Concat(InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + 
+                aTranslationalMotion.Translation = InventorButton.GetValidString(_amplitude) + "*sin(2*pi*" + 
                                                                 InventorButton.GetValidString(_frequency) + 
                                                                 "*time-" + InventorButton.GetValidString(_offset) +
-                                                                ") +" + InventorButton.GetValidString(zDist));
+                                                                ") +" + InventorButton.GetValidString(zDist);
             }
             this.aTranslationalMotion = aTranslationalMotion;
         }
@@ -1343,7 +1343,7 @@ namespace INMotion2011Project
             CSMForceTorqueGeneral aForce = (CSMForceTorqueGeneral)aAssembly.AddForceTorqueGeneral();
             aForce.MarkerI = aForceMarker1.FullName();
             aForce.MarkerJ = aForceMarker2.FullName();
-            aForce.Name = string.Concat(m_constraint.Name + " (Force)");
+            aForce.Name = m_constraint.Name + " (Force)";
             aForce.ForcezOnI = m_forcePropertyClass.GetForceTorqueGeneralEquation();
             m_forcePropertyClass.ForceTorqueGeneral = aForce;
         }
@@ -1356,7 +1356,7 @@ namespace INMotion2011Project
             CSMForceTorqueGeneral aTorque = (CSMForceTorqueGeneral)aAssembly.AddForceTorqueGeneral();
             aTorque.MarkerI = aTorqueMarker1.FullName();
             aTorque.MarkerJ = aTorqueMarker2.FullName();
-            aTorque.Name = string.Concat(m_constraint.Name + " (Torque)");
+            aTorque.Name = m_constraint.Name + " (Torque)";
             aTorque.TorquezOnI = m_torquePropertyClass.GetForceTorqueGeneralEquation();
             m_torquePropertyClass.ForceTorqueGeneral = aTorque;
         }
@@ -1369,7 +1369,7 @@ namespace INMotion2011Project
             CSMForceTorqueGeneral aLinearSpring = (CSMForceTorqueGeneral)aAssembly.AddForceTorqueGeneral();
             aLinearSpring.MarkerI = aLinearSpringMarker1.FullName();
             aLinearSpring.MarkerJ = aLinearSpringMarker2.FullName();
-            aLinearSpring.Name = string.Concat(m_constraint.Name + " (LinearSpring)");
+            aLinearSpring.Name = m_constraint.Name + " (LinearSpring)";
             aLinearSpring.ForcezOnI = m_linearSpringPropertyClass.GetForceTorqueGeneralEquation();
             m_linearSpringPropertyClass.ForceTorqueGeneral = aLinearSpring;
         }
@@ -1382,7 +1382,7 @@ namespace INMotion2011Project
             CSMForceTorqueGeneral aRotarySpring = (CSMForceTorqueGeneral)aAssembly.AddForceTorqueGeneral();
             aRotarySpring.MarkerI = aRotarySpringMarker1.FullName();
             aRotarySpring.MarkerJ = aRotarySpringMarker2.FullName();
-            aRotarySpring.Name = string.Concat(m_constraint.Name + " (RotarySpring)");
+            aRotarySpring.Name = m_constraint.Name + " (RotarySpring)";
             aRotarySpring.TorquezOnI = m_rotarySpringPropertyClass.GetForceTorqueGeneralEquation();
             m_rotarySpringPropertyClass.ForceTorqueGeneral = aRotarySpring;
         }
@@ -1395,7 +1395,7 @@ namespace INMotion2011Project
             CSMForceTorqueGeneral aLinearDamper = (CSMForceTorqueGeneral)aAssembly.AddForceTorqueGeneral();
             aLinearDamper.MarkerI = aLinearDamperMarker1.FullName();
             aLinearDamper.MarkerJ = aLinearDamperMarker2.FullName();
-            aLinearDamper.Name = string.Concat(m_constraint.Name + " (LinearDamper)");
+            aLinearDamper.Name = m_constraint.Name + " (LinearDamper)";
             aLinearDamper.ForcezOnI = m_linearDamperPropertyClass.GetForceTorqueGeneralEquation();
             m_linearDamperPropertyClass.ForceTorqueGeneral = aLinearDamper;
         }
@@ -1408,7 +1408,7 @@ namespace INMotion2011Project
             CSMForceTorqueGeneral aRotaryDamper = (CSMForceTorqueGeneral)aAssembly.AddForceTorqueGeneral();
             aRotaryDamper.MarkerI = aRotaryDamperMarker1.FullName();
             aRotaryDamper.MarkerJ = aRotaryDamperMarker2.FullName();
-            aRotaryDamper.Name = string.Concat(m_constraint.Name + " (RotaryDamper)");
+            aRotaryDamper.Name = m_constraint.Name + " (RotaryDamper)";
             aRotaryDamper.TorquezOnI = m_rotaryDamperPropertyClass.GetForceTorqueGeneralEquation();
             m_rotaryDamperPropertyClass.ForceTorqueGeneral = aRotaryDamper;
         }
@@ -1421,7 +1421,7 @@ namespace INMotion2011Project
             CSMAllowZRotation aAllowZRotation = (CSMAllowZRotation)aJoint.AllowZRotation();
             aAllowZRotation.MarkerI = aAllowZRotationMarker1.FullName();
             aAllowZRotation.MarkerJ = aAllowZRotationMarker2.FullName();
-            aAllowZRotation.Name = string.Concat(m_constraint.Name + " (AllowZRotation)");
+            aAllowZRotation.Name = m_constraint.Name + " (AllowZRotation)";
         }
 
         private void AddAllowZRotationJoint(CSMCylindricalJoint aJoint)
@@ -1432,7 +1432,7 @@ namespace INMotion2011Project
             CSMAllowZRotation aAllowZRotation = (CSMAllowZRotation)aJoint.AllowZRotation();
             aAllowZRotation.MarkerI = aAllowZRotationMarker1.FullName();
             aAllowZRotation.MarkerJ = aAllowZRotationMarker2.FullName();
-            aAllowZRotation.Name = string.Concat(m_constraint.Name + " (AllowZRotation)");
+            aAllowZRotation.Name = m_constraint.Name + " (AllowZRotation)";
         }
 
         public double GetWorldDistanceZForConstraintMarkers()
