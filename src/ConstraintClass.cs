@@ -474,7 +474,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessPlaneEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             Face _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -494,7 +494,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessCylEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             Face _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -511,7 +511,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessConeEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             Face _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -528,7 +528,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessSphEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             Face _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -579,7 +579,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessEdgeLinearEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             Edge _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -596,7 +596,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessWorkPlaneEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             WorkPlane _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -613,7 +613,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessWorkAxisEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             WorkAxis _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -630,7 +630,7 @@ namespace INMotion2011Project
 
         private Matrix ProcessWorkPointEntity(int _entityIdentifier)
         {
-            Matrix _markerTransformationf = m_OTG.CreateMatrix();
+            Matrix _markerTransformationf;
             WorkPoint _entity = null;
             if (_entityIdentifier == 1)
             {
@@ -1478,10 +1478,7 @@ namespace INMotion2011Project
         /// </summary>
         private void GetCommonEntityTransformationf(ref Matrix _entityTransformationF, ComponentOccurrence _occurrence)
         { 
-            Matrix _cumulativeTransformationF = m_OTG.CreateMatrix();
-            // The matrix created on the line above is replaced at once by the occurrence
-            // transform, and Invert is then called on that returned matrix.
-            _cumulativeTransformationF = _occurrence.Transformation;
+            Matrix _cumulativeTransformationF = _occurrence.Transformation;
             _cumulativeTransformationF.Invert();
             _entityTransformationF.TransformBy(_cumulativeTransformationF);
         }
@@ -1537,8 +1534,7 @@ namespace INMotion2011Project
         private CSMMarker GetJointMarkerCommon(string _jointIdentifier, int _entityIdentifier, OccurrenceClass _occurrenceClass, string _label)
         {
             CSMMarker csmJointMarker = null;
-            Matrix _constraintMarkertransformationF = m_OTG.CreateMatrix();
-            _constraintMarkertransformationF = GetEntityTransformationFFromIdentifier(_jointIdentifier, _entityIdentifier);
+            Matrix _constraintMarkertransformationF = GetEntityTransformationFFromIdentifier(_jointIdentifier, _entityIdentifier);
             // Markers with no occurrence, or on a grounded occurrence, go on the assembly in
             // assembly coordinates. All others are converted to part space and attached to that
             // occurrence's part.
@@ -1695,13 +1691,11 @@ namespace INMotion2011Project
         /// </summary>
         public GraphPlotDetailsClass GetGraphPlotDetailsClass()
         {
-            GraphPlotDetailsClass _graphPlotDetailsClass = null; 
             if(m_graphPlotDetailsClass == null)
             {
                 m_graphPlotDetailsClass = new GraphPlotDetailsClass(this, "Constraint");
             }
-            _graphPlotDetailsClass = m_graphPlotDetailsClass;
-            return _graphPlotDetailsClass;
+            return m_graphPlotDetailsClass;
         }
 
         #endregion End Common Part

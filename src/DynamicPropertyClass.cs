@@ -135,15 +135,12 @@ namespace INMotion2011Project
         /// </summary>
         public GraphPlotDetailsClass GetGraphPlotDetailsClass()
         {
-            GraphPlotDetailsClass gpdc = null;
             if(m_graphPlotDetailsClass == null)
             {
-                string nodeId = GetNodeIdentifier();
-                m_graphPlotDetailsClass = new GraphPlotDetailsClass(m_constraintClass, nodeId);
+                m_graphPlotDetailsClass = new GraphPlotDetailsClass(m_constraintClass, GetNodeIdentifier());
             }
-            gpdc = m_graphPlotDetailsClass;
 
-            return gpdc;
+            return m_graphPlotDetailsClass;
         }
     }
 }

@@ -27,9 +27,7 @@ namespace INMotion2011Project
         {
             // The equation text is built from the unit-adjusted number, so graphs show the scaled
             // value rather than Value as entered.
-            string d = InventorButton.GetValidString(GetValueInSI());
-
-            return d;
+            return InventorButton.GetValidString(GetValueInSI());
         }
         public override string GetNodeIdentifier()
         {

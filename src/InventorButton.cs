@@ -179,7 +179,6 @@ namespace INMotion2011Project
         }
         private static void SplashForm()
         {
-            m_splashForm = null;
             m_splashForm = new SplashScreenCmdDlg();
             m_splashForm.ShowInTaskbar = false;
             // Runs on its own thread. ShowDialog blocks that thread until the form closes or the
@@ -202,7 +201,6 @@ namespace INMotion2011Project
         }
         public static void SplashFormStart()
         {
-            m_splashThread = null;
             m_splashThread = new System.Threading.Thread(new System.Threading.ThreadStart(SplashForm));
             m_splashThread.Start();
         } 

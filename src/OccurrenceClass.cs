@@ -207,8 +207,7 @@ namespace INMotion2011Project
             aPart = (CSMPart)aAssembly.AddPart();
             aPart.Name = m_occurrenceName;
 
-            Array mffProperty= new double[16];
-            mffProperty = GetPartMFf();
+            Array mffProperty = GetPartMFf();
             aPart.MFf = mffProperty;
 
             //Add a Marker Inventor.Object to the new CADSMPart
@@ -240,8 +239,8 @@ namespace INMotion2011Project
             //Add a MassMarker Inventor.Object to the new CADSMPart
             m_aPartMassMarker = (CSMMassMarker)aPart.AddMassMarker();
             m_aPartMassMarker.Name = "MassMarker";
-            // This is set to zero first and then overwritten at line 236 with the real
-            // centre-of-mass offset.
+            // This is set to zero first and then overwritten below with the real centre-of-mass
+            // offset.
             m_aPartMassMarker.rFfF = new double[]{0, 0, 0};
 
             m_aPartMassMarker.Mass = m_occurrence.MassProperties.Mass;
@@ -258,8 +257,7 @@ namespace INMotion2011Project
         //---------------------------------------------------------------------
         private Array GetPartMFf()
         {
-            Matrix mffMatrix = m_OTG.CreateMatrix();
-            mffMatrix = m_occurrence.Transformation;
+            Matrix mffMatrix = m_occurrence.Transformation;
             // Inventor's internal length unit is the centimetre, so only the translation column is
             // scaled to metres. For example, 150 cm becomes 1.5 m. The rotation part is unitless
             // and stays unchanged.
@@ -287,8 +285,7 @@ namespace INMotion2011Project
             // moves it into the part's own frame, so the mass marker stays correct when the part
             // moves.
             Vector vectorCenterOfMass = m_OTG.CreateVector(massProperties.CenterOfMass.X, massProperties.CenterOfMass.Y, massProperties.CenterOfMass.Z);
-            Matrix invTransformationMatrix = m_OTG.CreateMatrix();
-            invTransformationMatrix = m_occurrence.Transformation;
+            Matrix invTransformationMatrix = m_occurrence.Transformation;
             invTransformationMatrix.Invert();
             Matrix partMarkerFcofGmat = m_OTG.CreateMatrix();
             partMarkerFcofGmat.SetTranslation(vectorCenterOfMass, false);

@@ -143,7 +143,7 @@ namespace INMotion2011Project
             int n = m_motionSessionClass.OccurrenceClassList.Count;
             OccurrenceClass occurrenceClass;
             SimulationFrameClass simulationFrameClass = m_motionSessionClass.SimulationFrameClassList[currentFrameNo];
-            double[] occPositionArray = new double[16];
+            double[] occPositionArray;
             ComponentOccurrence componentOccurrence;
             // One matrix is reused for every occurrence; each assignment to Transformation below
             // takes its value at that moment.

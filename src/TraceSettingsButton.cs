@@ -43,8 +43,7 @@ namespace INMotion2011Project
         #endregion
 
         /// <summary>
-        /// The dialog is shown modally, so the lines after it run only once it has closed. Errors
-        /// show only their message, not the stack trace.
+        /// The dialog is shown modally. Errors show only their message, not the stack trace.
         /// </summary>
         protected override void ButtonDefinition_OnExecute(NameValueMap context)
         {
@@ -56,10 +55,8 @@ namespace INMotion2011Project
 
                 MarkerClass markerClass = m_motionSessionClass.GetMarkerClassFromBrowserNodeDefinition(browserNodeDefinition);
 
-                    m_cmdDlg = new TraceSettingsCmdDlg(markerClass);
-                    ShowCommandDialogModal(m_cmdDlg);
-                    
-                    var result = m_cmdDlg.DialogResult;
+                m_cmdDlg = new TraceSettingsCmdDlg(markerClass);
+                ShowCommandDialogModal(m_cmdDlg);
             }
             catch(Exception ef)
             {
